@@ -2528,7 +2528,7 @@ namespace Process
             int OldHour = 0;
             float TmpQ = 0;
             //Read Data in PS Directory
-            String FileName = PFName + "\\RunHours_" + PGName + "_" + FBName;
+            String FileName = PFName + "\\Avrage_" + PGName + "_" + FBName;
             if (File.Exists(FileName))
             {
                 XmlDocument Readxml = new XmlDocument();
