@@ -1,8 +1,8 @@
-using ExtensionFunctions;
 using Northwoods.Go;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using VSFBEditor;
 
 namespace BelmeRex
 {

@@ -1,6 +1,7 @@
 using Northwoods.Go;
 using System;
 using System.Windows.Forms;
+using VSFBEditor;
 
 namespace BelmeRex
 {

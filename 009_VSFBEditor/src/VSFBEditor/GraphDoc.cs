@@ -297,7 +297,10 @@ namespace VSFBEditor
         public static GraphDoc Load(Stream file, string loc)
         {
             
-            GraphDoc doc = null;
+            // The new document reads blocks with the definitions of the one registered at loc.
+            GraphDoc old = FindDocument(loc);
+            GraphDoc doc = old == null ? new GraphDoc() : new GraphDoc(old._FBIODef, old._startup_Path);
+            doc.LoadFile(file);
             doc.Location = loc;
             doc.UndoManager = new GoUndoManager();
             doc.IsModified = false;

@@ -236,7 +236,7 @@ namespace VSFBEditor
                 if (res != null)
                     image.ResourceManager = res;
                 image.Name = iconname;
-                image.Center = g0Rec.GetSpotLocation(GoObject.Center);
+                image.Center = g0Rec.GetSpotLocation(GoObject.Middle);
                 g0.Add(image);
             }
 

@@ -2,6 +2,7 @@ using System.Text; //Encoding
 using System.Net.Sockets; //TcpClient
 using System.Threading; //Thread and Timer
 using System.Windows.Forms;
+using BelmeRex;
 
 namespace VSFBEditor {
   /// <summary>

@@ -97,14 +97,14 @@ namespace VSFBEditor
             GoGeneralNodePort port = (GoGeneralNodePort)child;
             if (port != null)
             {
-                GoGeneralNodePort ao = new GoGeneralNodePort();
+                GoGeneralNodePort ao = null;
 
                 foreach (GoGeneralNodePort gn in n.Ports)
                 {
                     if (gn.Name == port.Name)
                         ao = gn;
                     if (ao == null)
-                        break;
+                        continue;
 
 
                     port.Label = ao.Label;

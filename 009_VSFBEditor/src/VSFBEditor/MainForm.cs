@@ -1,0 +1,439 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Northwoods.Go;
+
+namespace VSFBEditor
+{
+    /// <summary>
+    /// The editor's MDI main window: the menu, the block palette and the shared property grid.
+    /// </summary>
+    public class MainForm : System.Windows.Forms.Form
+    {
+        private static MainForm _App;
+        public static MainForm App
+        {
+            get { return _App; }
+        }
+
+        private List<FBGroupStruct> _FBIODef = new List<FBGroupStruct>();
+        /// <summary>
+        /// The block catalogue, read at start from FB\FBDefs.xml beside the program.
+        /// </summary>
+        public List<FBGroupStruct> FBIODef
+        {
+            get { return _FBIODef; }
+        }
+
+        private System.Drawing.Color _FBBackColor = Color.WhiteSmoke;
+
+        private System.Windows.Forms.MenuStrip menuStrip1;
+        private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem newToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveAsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem reloadToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem closeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem editToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem copyToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem cutToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem insertCommentToolStripMenuItem;
+        private System.Windows.Forms.SplitContainer splitContainer1;
+        private System.Windows.Forms.TreeView treeFBList;
+        private System.Windows.Forms.PropertyGrid propertyGrid1;
+
+        public MainForm()
+        {
+            _App = this;
+            InitializeComponent();
+            LoadFBList();
+        }
+
+        private void InitializeComponent()
+        {
+            this.menuStrip1 = new System.Windows.Forms.MenuStrip();
+            this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.newToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveAsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.reloadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.closeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.editToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.copyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.cutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.insertCommentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+            this.treeFBList = new System.Windows.Forms.TreeView();
+            this.propertyGrid1 = new System.Windows.Forms.PropertyGrid();
+            this.menuStrip1.SuspendLayout();
+            this.splitContainer1.Panel1.SuspendLayout();
+            this.splitContainer1.Panel2.SuspendLayout();
+            this.splitContainer1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // menuStrip1
+            // 
+            this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.fileToolStripMenuItem,
+            this.editToolStripMenuItem});
+            this.menuStrip1.Location = new System.Drawing.Point(0, 0);
+            this.menuStrip1.Name = "menuStrip1";
+            this.menuStrip1.Size = new System.Drawing.Size(1000, 24);
+            this.menuStrip1.TabIndex = 0;
+            // 
+            // fileToolStripMenuItem
+            // 
+            this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.newToolStripMenuItem,
+            this.openToolStripMenuItem,
+            this.saveToolStripMenuItem,
+            this.saveAsToolStripMenuItem,
+            this.reloadToolStripMenuItem,
+            this.closeToolStripMenuItem,
+            this.exitToolStripMenuItem});
+            this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
+            this.fileToolStripMenuItem.Text = "&File";
+            this.newToolStripMenuItem.Name = "newToolStripMenuItem";
+            this.newToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.N;
+            this.newToolStripMenuItem.Text = "&New";
+            this.newToolStripMenuItem.Click += new System.EventHandler(this.newToolStripMenuItem_Click);
+            this.openToolStripMenuItem.Name = "openToolStripMenuItem";
+            this.openToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.O;
+            this.openToolStripMenuItem.Text = "&Open...";
+            this.openToolStripMenuItem.Click += new System.EventHandler(this.openToolStripMenuItem_Click);
+            this.saveToolStripMenuItem.Name = "saveToolStripMenuItem";
+            this.saveToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S;
+            this.saveToolStripMenuItem.Text = "&Save";
+            this.saveToolStripMenuItem.Click += new System.EventHandler(this.saveToolStripMenuItem_Click);
+            this.saveAsToolStripMenuItem.Name = "saveAsToolStripMenuItem";
+            this.saveAsToolStripMenuItem.Text = "Save &As...";
+            this.saveAsToolStripMenuItem.Click += new System.EventHandler(this.saveAsToolStripMenuItem_Click);
+            this.reloadToolStripMenuItem.Name = "reloadToolStripMenuItem";
+            this.reloadToolStripMenuItem.Text = "&Reload";
+            this.reloadToolStripMenuItem.Click += new System.EventHandler(this.reloadToolStripMenuItem_Click);
+            this.closeToolStripMenuItem.Name = "closeToolStripMenuItem";
+            this.closeToolStripMenuItem.Text = "&Close";
+            this.closeToolStripMenuItem.Click += new System.EventHandler(this.closeToolStripMenuItem_Click);
+            this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
+            this.exitToolStripMenuItem.Text = "E&xit";
+            this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
+            // 
+            // editToolStripMenuItem
+            // 
+            this.editToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.copyToolStripMenuItem,
+            this.cutToolStripMenuItem,
+            this.insertCommentToolStripMenuItem});
+            this.editToolStripMenuItem.Name = "editToolStripMenuItem";
+            this.editToolStripMenuItem.Text = "&Edit";
+            this.copyToolStripMenuItem.Name = "copyToolStripMenuItem";
+            this.copyToolStripMenuItem.Text = "&Copy";
+            this.copyToolStripMenuItem.Click += new System.EventHandler(this.copyToolStripMenuItem_Click);
+            this.cutToolStripMenuItem.Name = "cutToolStripMenuItem";
+            this.cutToolStripMenuItem.Text = "Cu&t";
+            this.cutToolStripMenuItem.Click += new System.EventHandler(this.cutToolStripMenuItem_Click);
+            this.insertCommentToolStripMenuItem.Name = "insertCommentToolStripMenuItem";
+            this.insertCommentToolStripMenuItem.Text = "Insert Co&mment";
+            this.insertCommentToolStripMenuItem.Click += new System.EventHandler(this.insertCommentToolStripMenuItem_Click);
+            // 
+            // splitContainer1
+            // 
+            this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Left;
+            this.splitContainer1.Location = new System.Drawing.Point(0, 24);
+            this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer1.Panel1.Controls.Add(this.treeFBList);
+            this.splitContainer1.Panel2.Controls.Add(this.propertyGrid1);
+            this.splitContainer1.Size = new System.Drawing.Size(240, 676);
+            this.splitContainer1.SplitterDistance = 330;
+            this.splitContainer1.TabIndex = 1;
+            // 
+            // treeFBList
+            // 
+            this.treeFBList.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.treeFBList.Name = "treeFBList";
+            this.treeFBList.TabIndex = 0;
+            this.treeFBList.DoubleClick += new System.EventHandler(this.treeFBList_DoubleClick);
+            // 
+            // propertyGrid1
+            // 
+            this.propertyGrid1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.propertyGrid1.Name = "propertyGrid1";
+            this.propertyGrid1.TabIndex = 0;
+            this.propertyGrid1.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.propertyGrid1_PropertyValueChanged);
+            // 
+            // MainForm
+            // 
+            this.ClientSize = new System.Drawing.Size(1000, 700);
+            this.Controls.Add(this.splitContainer1);
+            this.Controls.Add(this.menuStrip1);
+            this.IsMdiContainer = true;
+            this.MainMenuStrip = this.menuStrip1;
+            this.Name = "MainForm";
+            this.Text = "Function Block Editor";
+            this.menuStrip1.ResumeLayout(false);
+            this.menuStrip1.PerformLayout();
+            this.splitContainer1.Panel1.ResumeLayout(false);
+            this.splitContainer1.Panel2.ResumeLayout(false);
+            this.splitContainer1.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        /// <summary>
+        /// Reads the catalogue and fills the palette: one branch per group with its blocks, and
+        /// one for the signals and comments.
+        /// </summary>
+        private void LoadFBList()
+        {
+            string fbPath = Application.StartupPath + "\\FB\\";
+            _FBIODef = ReadCatalogue(fbPath);
+            if (_FBIODef == null)
+            {
+                MessageBox.Show("Cannot read the block list " + fbPath + "FBDefs.xml");
+                _FBIODef = new List<FBGroupStruct>();
+            }
+            foreach (FBGroupStruct fg in _FBIODef)
+            {
+                if (!fg.Active)
+                    continue;
+                TreeNode gNode = treeFBList.Nodes.Add(fg.Name);
+                gNode.ToolTipText = fg.Desc;
+                foreach (FBListStruct fl in fg.FbList)
+                    gNode.Nodes.Add(fl.Name).Tag = fl;
+            }
+            TreeNode sNode = treeFBList.Nodes.Add("Signals");
+            sNode.Nodes.Add("Input Signal").Tag = typeof(InputSignalCls);
+            sNode.Nodes.Add("Output Signal").Tag = typeof(OutputSignalCls);
+            sNode.Nodes.Add("Comment").Tag = typeof(GoComment);
+        }
+
+        /// <summary>
+        /// The catalogue's groups, each block with the full path of its FBDef file; null when
+        /// FBDefs.xml cannot be read.
+        /// </summary>
+        public static List<FBGroupStruct> ReadCatalogue(string pFBPath)
+        {
+            List<FBGroupStruct> groups = VSReadFBListCls.ReadXML(pFBPath + "FBDefs.xml");
+            if (groups != null)
+                foreach (FBGroupStruct fg in groups)
+                    foreach (FBListStruct fl in fg.FbList)
+                        fl.FullFBPath = pFBPath + fl.DetailName;
+            return groups;
+        }
+
+        /// <summary>
+        /// The diagram window that has the focus, or null.
+        /// </summary>
+        public GraphViewWindow ActiveWindow
+        {
+            get { return ActiveMdiChild as GraphViewWindow; }
+        }
+
+        /// <summary>
+        /// The view being edited in the active window, or null.
+        /// </summary>
+        public GraphView ActiveView
+        {
+            get { return ActiveWindow == null ? null : ActiveWindow.View; }
+        }
+
+        protected override void OnMdiChildActivate(EventArgs e)
+        {
+            // A maximized child window is already as large as it gets; under Mono one that is
+            // also docked resizes itself without end.
+            if (ActiveMdiChild != null)
+                ActiveMdiChild.Dock = DockStyle.None;
+            base.OnMdiChildActivate(e);
+        }
+
+        private void treeFBList_DoubleClick(object sender, EventArgs e)
+        {
+            TreeNode node = treeFBList.SelectedNode;
+            GraphView view = ActiveView;
+            if (node == null || node.Tag == null || view == null)
+                return;
+            GraphDoc doc = view.Doc;
+            GoObject obj;
+            if (node.Tag is FBListStruct)
+            {
+                obj = NewFB((FBGroupStruct)FindGroup(node.Parent.Text), (FBListStruct)node.Tag, doc);
+                if (obj == null)
+                    return;
+            }
+            else if ((Type)node.Tag == typeof(GoComment))
+            {
+                view.Selection.Select(doc.InsertComment());
+                return;
+            }
+            else
+            {
+                obj = (GoObject)Activator.CreateInstance((Type)node.Tag);
+                obj.Position = doc.NextNodePosition();
+            }
+            view.StartTransaction();
+            doc.Add(obj);
+            view.FinishTransaction("Insert " + node.Text);
+            view.Selection.Select(obj);
+        }
+
+        private FBGroupStruct FindGroup(string pName)
+        {
+            return _FBIODef.Find(g => g.Name == pName);
+        }
+
+        /// <summary>
+        /// A block from its FBDef, with an instance name that no block of the document has.
+        /// </summary>
+        public static InfoNode8 NewFB(FBGroupStruct fg, FBListStruct fl, GraphDoc doc)
+        {
+            FBDetailStruct fd = VSReadFBListCls.ReadFBDetail(fl.FullFBPath);
+            if (fd == null)
+            {
+                MessageBox.Show("Cannot read the block definition " + fl.FullFBPath);
+                return null;
+            }
+            List<string> used = new List<string>();
+            foreach (GoObject o in doc)
+            {
+                InfoNode8 n = o as InfoNode8;
+                if (n != null)
+                    used.Add(n.InstanceName);
+            }
+            int i = 1;
+            while (used.Contains(fl.Name + "_" + i))
+                i++;
+            InfoNode8 fb = new InfoNode8();
+            fb.FBGroup = fg.Name;
+            fb.FBName = fl.Name;
+            fb.InstanceName = fl.Name + "_" + i;
+            fb.InputListName = fd.FbInputList;
+            fb.InputPortNum = fd.FbInputList.Count;
+            fb.OutputListName = fd.FbOutputList;
+            fb.OutputPortNum = fd.FbOutputList.Count;
+            fb.Initialize(doc.NextNodePosition());
+            return fb;
+        }
+
+        private void newToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            GraphViewWindow gv = new GraphViewWindow();
+            gv.View.Document = new GraphDoc(_FBIODef, Application.StartupPath);
+            gv.Text = gv.Doc.Name;
+            gv.MdiParent = this;
+            gv.FBBackColor = _FBBackColor;
+            gv.pbsPropertyGrid = propertyGrid1;
+            gv.Show();
+        }
+
+        private void openToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            GraphViewWindow.Open(this, _FBIODef, _FBBackColor, propertyGrid1);
+        }
+
+        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveWindow != null && ActiveWindow.Save())
+                ActiveWindow.Text = ActiveWindow.Doc.Location;
+        }
+
+        private void saveAsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveWindow != null && ActiveWindow.SaveAs())
+                ActiveWindow.Text = ActiveWindow.Doc.Location;
+        }
+
+        private void reloadToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveWindow != null)
+                ActiveWindow.Reload();
+        }
+
+        private void closeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveWindow != null)
+                ActiveWindow.Close();
+        }
+
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView != null)
+                ActiveView.EditCopy();
+        }
+
+        private void cutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView != null)
+                ActiveView.EditCut();
+        }
+
+        private void insertCommentToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView != null)
+                ActiveView.Selection.Select(ActiveView.Doc.InsertComment());
+        }
+
+        private void propertyGrid1_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
+        {
+            // An edit in the grid changes the diagram: lay the object out again and mark the
+            // document as modified.
+            GoGroup obj = propertyGrid1.SelectedObject as GoGroup;
+            if (obj != null)
+                obj.LayoutChildren(null);
+            if (ActiveView != null)
+            {
+                ActiveView.Doc.IsModified = true;
+                ActiveView.Invalidate();
+            }
+        }
+
+        public void SetPropertiesInfo(GoView view, object obj)
+        {
+            propertyGrid1.SelectedObject = obj;
+        }
+
+        public void ShowProperties(GoView view, object obj)
+        {
+            SetPropertiesInfo(view, obj);
+            propertyGrid1.Focus();
+        }
+
+        public void UpdateComments()
+        {
+        }
+
+        public void UpdateFBInstances()
+        {
+        }
+
+        public void UpdateVars()
+        {
+        }
+
+        public void ClosePOU(string pProjectDir, string pPOUName)
+        {
+        }
+
+        public void ShowForceSignals(GoView view, InputSignalCls obj)
+        {
+        }
+
+        public void ShowDrvSignals(GoView view, InputSignalCls obj)
+        {
+        }
+
+        public void ShowSignals(GoView view, InputSignalCls obj)
+        {
+        }
+    }
+}
