@@ -343,7 +343,7 @@ namespace VSFBEditor
                         break;
                     case "pbsCANMaster":
                         GraphObj = myView.Document as GraphDoc;
-                        tmpFileName = utility.GetFilePath(GraphObj.Location) + "\\" + tmpSettings.Path + "\\CanMTags.xml";
+                        tmpFileName = utility.GetFilePath(GraphObj.Location) + "\\" + tmpSettings.Path + "\\CANMTags.xml";
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class ss = new Security_Class();
@@ -1239,7 +1239,7 @@ namespace VSFBEditor
                         break;
                     case "OPCClient":
                         GraphObj = myView.Document as GraphDoc;
-                        tmpFileName = utility.GetFilePath(GraphObj.Location) + "\\" + tmpSettings.Path + "\\OPCtags.xml";
+                        tmpFileName = utility.GetFilePath(GraphObj.Location) + "\\" + tmpSettings.Path + "\\OPCTags.xml";
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class ss = new Security_Class();

@@ -411,7 +411,7 @@ namespace VSFBEditor
                         }
                         break;
                     case "pbsCANMaster":
-                        _DrvTagPath = utility.GetFilePath((myView.Document as GraphDoc).Location) + "\\" + sTS.Path + "\\CanMTags.xml";
+                        _DrvTagPath = utility.GetFilePath((myView.Document as GraphDoc).Location) + "\\" + sTS.Path + "\\CANMTags.xml";
                         if (SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class g_Security = new Security_Class();
@@ -465,7 +465,7 @@ namespace VSFBEditor
                         }
                         break;
                     case "DRGSlave":
-                        _DrvTagPath = utility.GetFilePath((myView.Document as GraphDoc).Location) + "\\" + sTS.Path + "\\DRgTags.xml";
+                        _DrvTagPath = utility.GetFilePath((myView.Document as GraphDoc).Location) + "\\" + sTS.Path + "\\DRGTags.xml";
                         if (SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class g_Security = new Security_Class();
@@ -810,7 +810,7 @@ namespace VSFBEditor
                             }
                         }
                         break;
-                    case "DraderexQEP":
+                    case "AmsQEP":
                         {
                             GraphDoc _DrvPjDoc = myView.Document as GraphDoc;
                             if (sTS.Path.StartsWith("\\")) //Local Path
@@ -954,7 +954,7 @@ namespace VSFBEditor
                         }
                         break;
                     case "OPCClient":
-                        _DrvTagPath = utility.GetFilePath((myView.Document as GraphDoc).Location) + "\\" + sTS.Path + "\\OPCtags.xml";
+                        _DrvTagPath = utility.GetFilePath((myView.Document as GraphDoc).Location) + "\\" + sTS.Path + "\\OPCTags.xml";
                         if (SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class g_Security = new Security_Class();
@@ -1107,7 +1107,7 @@ namespace VSFBEditor
                                     }
                                 }
                             }
-                            else if (_Target == "DRADEREX-IDL2000")
+                            else if (_Target == "AMS-IDL2000")
                             {
                                 // SYS.Reset is added ahead of the file's tags whether or not the
                                 // file defines it, and it still passes through the filter.
@@ -1159,7 +1159,7 @@ namespace VSFBEditor
                                     }
                                 }
                             }
-                            else if (_Target == "DRADEREX-MDL1000")
+                            else if (_Target == "AMS-MDL1000")
                             {
                                 TreeNode oSubNodeReset = new TreeNode();
                                 oSubNodeReset.Text = ("SYS.Reset");
@@ -1235,7 +1235,7 @@ namespace VSFBEditor
                                     }
                                 }
                             }
-                            else if (_Target == "DRADEREX-RTU4000-RTU")
+                            else if (_Target == "AMS-RTU4000-RTU")
                             {
                                 TreeNode oSubNodeReset = new TreeNode();
                                 oSubNodeReset.Text = ("SYS.Reset");
@@ -1354,9 +1354,9 @@ namespace VSFBEditor
             {
                 // The link is written as driver name, a colon, then the tag's Tag value, never its
                 // display text. For driver "MB1" and a Modbus master tag linked as "B1.T1", the
-                // bottom label becomes "MB1:B1.T1" and the top label "DRV". The driver part comes
-                // from SelectedDriver, which holds the driver node expanded most recently.
-                _InputObj.BottomLabel.Text = SelectedDriver + ":" + SignalTree.SelectedNode.Tag;
+                // bottom label becomes "MB1:B1.T1" and the top label "DRV". The driver part is the
+                // clicked tag's driver node.
+                _InputObj.BottomLabel.Text = SignalTree.SelectedNode.Parent.Text + ":" + SignalTree.SelectedNode.Tag;
                 _InputObj.TopLabel.Text = "DRV";
             }
         }

@@ -64,8 +64,7 @@ namespace VSFBEditor
             return icon;
         }
         /// <summary>
-        /// The "DRV Signals" item opens ShowDrvSignals. Signals_Command is not wired to any menu
-        /// item.
+        /// The "DRV Signals" item opens ShowDrvSignals and "OPC Signals" ShowSignals.
         /// </summary>
         public override GoContextMenu GetContextMenu(GoView view)
         {
@@ -77,6 +76,7 @@ namespace VSFBEditor
                   new MenuItem("Copy",         new EventHandler(Copy_Command))
                 , new MenuItem("Cut",         new EventHandler(Cut_Command))
                 , new MenuItem("DRV Signals",         new EventHandler(DRVSignals_Command))
+                , new MenuItem("OPC Signals",         new EventHandler(Signals_Command))
                 , new MenuItem("Properties",  new EventHandler(Properties_Command))
                 , new MenuItem("Force",  new EventHandler(Force_Command))
                 

@@ -43,6 +43,10 @@ namespace VSFBEditor
         private System.Windows.Forms.ToolStripMenuItem insertCommentToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem searchToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem replaceToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem linksToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem fbInstancesToolStripMenuItem;
         private System.Windows.Forms.SplitContainer splitContainer1;
         private System.Windows.Forms.TreeView treeFBList;
         private System.Windows.Forms.PropertyGrid propertyGrid1;
@@ -71,6 +75,10 @@ namespace VSFBEditor
             this.insertCommentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.searchToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.replaceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.linksToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.fbInstancesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.treeFBList = new System.Windows.Forms.TreeView();
             this.propertyGrid1 = new System.Windows.Forms.PropertyGrid();
@@ -154,8 +162,27 @@ namespace VSFBEditor
             // 
             // toolsToolStripMenuItem
             // 
+            this.toolsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.searchToolStripMenuItem,
+            this.replaceToolStripMenuItem,
+            this.linksToolStripMenuItem,
+            this.fbInstancesToolStripMenuItem});
             this.toolsToolStripMenuItem.Name = "toolsToolStripMenuItem";
             this.toolsToolStripMenuItem.Text = "&Tools";
+            this.searchToolStripMenuItem.Name = "searchToolStripMenuItem";
+            this.searchToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.F;
+            this.searchToolStripMenuItem.Text = "&Search...";
+            this.searchToolStripMenuItem.Click += new System.EventHandler(this.searchToolStripMenuItem_Click);
+            this.replaceToolStripMenuItem.Name = "replaceToolStripMenuItem";
+            this.replaceToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.H;
+            this.replaceToolStripMenuItem.Text = "&Replace...";
+            this.replaceToolStripMenuItem.Click += new System.EventHandler(this.replaceToolStripMenuItem_Click);
+            this.linksToolStripMenuItem.Name = "linksToolStripMenuItem";
+            this.linksToolStripMenuItem.Text = "&Links...";
+            this.linksToolStripMenuItem.Click += new System.EventHandler(this.linksToolStripMenuItem_Click);
+            this.fbInstancesToolStripMenuItem.Name = "fbInstancesToolStripMenuItem";
+            this.fbInstancesToolStripMenuItem.Text = "&FB Instances...";
+            this.fbInstancesToolStripMenuItem.Click += new System.EventHandler(this.fbInstancesToolStripMenuItem_Click);
             // 
             // splitContainer1
             // 
@@ -424,32 +451,134 @@ namespace VSFBEditor
             propertyGrid1.Focus();
         }
 
+        private FrmLinks _FrmLinks;
+        private BelmeRex.FrmFBInstanceList _FrmFBInstanceList;
+
+        private void searchToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView != null)
+                new FrmSearch() { View = ActiveView }.Show(this);
+        }
+
+        private void replaceToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView != null)
+                new FrmReplace() { View = ActiveView }.Show(this);
+        }
+
+        private void linksToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView == null)
+                return;
+            _FrmLinks = new FrmLinks() { View = ActiveView };
+            _FrmLinks.Show(this);
+        }
+
+        private void fbInstancesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView == null)
+                return;
+            _FrmFBInstanceList = new BelmeRex.FrmFBInstanceList() { View = ActiveView };
+            _FrmFBInstanceList.Show(this);
+        }
+
+        /// <summary>
+        /// The comments are not listed anywhere, so there is nothing to refresh.
+        /// </summary>
         public void UpdateComments()
         {
         }
 
+        /// <summary>
+        /// An open instance list is opened again for the view now shown.
+        /// </summary>
         public void UpdateFBInstances()
         {
+            if (_FrmFBInstanceList != null && !_FrmFBInstanceList.IsDisposed)
+            {
+                _FrmFBInstanceList.Close();
+                fbInstancesToolStripMenuItem_Click(this, EventArgs.Empty);
+            }
         }
 
+        /// <summary>
+        /// An open link list is opened again for the view now shown.
+        /// </summary>
         public void UpdateVars()
         {
+            if (_FrmLinks != null && !_FrmLinks.IsDisposed)
+            {
+                _FrmLinks.Close();
+                linksToolStripMenuItem_Click(this, EventArgs.Empty);
+            }
         }
 
         public void ClosePOU(string pProjectDir, string pPOUName)
         {
         }
 
+        /// <summary>
+        /// The main diagram of the window showing the view: its .cfg holds the project's drivers.
+        /// </summary>
+        private string MainPOUName(GoView view)
+        {
+            GraphViewWindow win = view.FindForm() as GraphViewWindow;
+            return win != null ? win.Doc.Location : ((GraphView)view).Doc.Location;
+        }
+
         public void ShowForceSignals(GoView view, InputSignalCls obj)
+        {
+            BelmeRex.FrmForceTags frm = new BelmeRex.FrmForceTags();
+            frm.View = view;
+            if (obj.GetRightPort(0).Links.First == null)
+            {
+                MessageBox.Show("Link the signal to a block before forcing it.");
+                return;
+            }
+            frm.Object = obj;
+            frm.ForceReadEvent += new ForceReadEventHandler(ForceRead);
+            frm.Show(this);
+        }
+
+        /// <summary>
+        /// A lock, force or release request of FrmForceTags.
+        /// </summary>
+        private void ForceRead(BelmeRex.ForceReadEventArgs e)
         {
         }
 
         public void ShowDrvSignals(GoView view, InputSignalCls obj)
         {
+            FrmInputDrv frm = new FrmInputDrv();
+            frm.View = view;
+            frm.Object = obj;
+            frm.MainPOUName = MainPOUName(view);
+            frm.Show(this);
+        }
+
+        public void ShowDrvSignals(GoView view, OutputSignalCls obj)
+        {
+            FrmOutputDrv frm = new FrmOutputDrv();
+            frm.View = view;
+            frm.Object = obj;
+            frm.MainPOUName = MainPOUName(view);
+            frm.Show(this);
         }
 
         public void ShowSignals(GoView view, InputSignalCls obj)
         {
+            FrmSignals frm = new FrmSignals();
+            frm.View = view;
+            frm.Object = obj;
+            frm.Show(this);
+        }
+
+        public void ShowSignals(GoView view, OutputSignalCls obj)
+        {
+            FrmOutputSignals frm = new FrmOutputSignals();
+            frm.View = view;
+            frm.Object = obj;
+            frm.Show(this);
         }
     }
 }

@@ -67,6 +67,8 @@ namespace VSFBEditor
                 {
                   new MenuItem("Copy",         new EventHandler(Copy_Command))
                 , new MenuItem("Cut",          new EventHandler(Cut_Command))
+                , new MenuItem("DRV Signals",  new EventHandler(DRVSignals_Command))
+                , new MenuItem("OPC Signals",  new EventHandler(Signals_Command))
                 , new MenuItem("Properties",   new EventHandler(Properties_Command))
                 }
             };
@@ -83,6 +85,18 @@ namespace VSFBEditor
             GoView view = GoContextMenu.FindView(sender as MenuItem);
             if (view != null)
                 view.EditCut();
+        }
+        private void DRVSignals_Command(Object sender, EventArgs e)
+        {
+            GoView view = GoContextMenu.FindView(sender as MenuItem);
+            if (view != null)
+                MainForm.App.ShowDrvSignals(view, this);
+        }
+        private void Signals_Command(Object sender, EventArgs e)
+        {
+            GoView view = GoContextMenu.FindView(sender as MenuItem);
+            if (view != null)
+                MainForm.App.ShowSignals(view, this);
         }
         private void Properties_Command(Object sender, EventArgs e)
         {
