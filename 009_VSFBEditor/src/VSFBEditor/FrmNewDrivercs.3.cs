@@ -1,4 +1,3 @@
-using velvatix.FBM.VSFBEditor.My.Resources;
 using System;
 using System.CodeDom;
 using System.CodeDom.Compiler;

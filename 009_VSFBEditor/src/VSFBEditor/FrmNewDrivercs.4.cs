@@ -1,12 +1,10 @@
 using Northwoods.Go;
-using pbspsm;
 using System;
 using System.IO;
 using System.IO.Ports;
 using System.Web.Script.Serialization;
 using System.Windows.Forms;
 using System.Xml;
-using VSFEditor;
 
 namespace VSFBEditor
 {

@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
-using QFBEditor;
 using QWhale.Editor;
-using QWhale.Common;
 using System.IO;
 using System.Xml;
-using QWhale.Syntax;
 using System.Xml.Serialization;
 
 namespace VSFBEditor
@@ -839,7 +836,7 @@ namespace VSFBEditor
                 // tags.
                 xmlWriter.WriteEndElement();
                 xmlWriter.Close();
-                MessageBox.Show("DNP3 Slave  Driver Template  Generated");
+                MessageBox.Show("DRG Slave  Driver Template  Generated");
 
             }
             else

@@ -1,6 +1,3 @@
-using Janus.Windows.GridEX;
-using Janus.Windows.GridEX.EditControls;
-using Janus.Windows.UI.Dock;
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -8,8 +5,6 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Xml;
-using VSFBEditor.Classes;
-using VSFBEditor.Classes.MDI;
 namespace VSFBEditor
 {
 	public partial class FrmNewDrivercs : Form

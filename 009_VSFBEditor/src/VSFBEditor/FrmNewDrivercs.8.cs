@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
-using QWhale.Common;
 using Microsoft.Win32;
 using System.Management;
 
@@ -357,6 +356,12 @@ namespace VSFBEditor
             // no matching case below is also ignored.
             if (ComboDriverType.Text != "" && txtDriverName.Text != "")
             {
+                // A taken name is refused before any Make method runs, so it adds no entry.
+                if (System.IO.Directory.Exists(utility.GetFilePath(_LogicFullName) + txtDriverName.Text))
+                {
+                    MessageBox.Show(txtDriverName.Text + " is defined before");
+                    return;
+                }
                 // The case labels must match the combo item texts in the list fillers exactly. The
                 // same string is stored as the driver Type, so renaming a type means changing the
                 // filler lists, this switch and the Type value together.

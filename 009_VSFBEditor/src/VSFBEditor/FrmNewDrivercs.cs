@@ -13,6 +13,7 @@ namespace VSFBEditor
         private bool _BecVersion = false;
         private bool _RennetixVersion = false;
         private bool _ZenteviaVersion = false;
+        private bool _TakinVersion = false;
         private bool _AMSVersion = false;
         private bool _PublicVersion = false;
 
@@ -32,6 +33,93 @@ namespace VSFBEditor
         public FrmNewDrivercs()
         {
             InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.label1 = new System.Windows.Forms.Label();
+            this.ComboDriverType = new System.Windows.Forms.ComboBox();
+            this.label2 = new System.Windows.Forms.Label();
+            this.txtDriverName = new System.Windows.Forms.TextBox();
+            this.lblInstance = new System.Windows.Forms.Label();
+            this.ComboInstance = new System.Windows.Forms.ComboBox();
+            this.BtnMakeDriver = new Janus.Windows.EditControls.UIButton();
+            this.SuspendLayout();
+            // 
+            // label1
+            // 
+            this.label1.Location = new System.Drawing.Point(12, 15);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(80, 20);
+            this.label1.Text = "Driver Type";
+            // 
+            // ComboDriverType
+            // 
+            this.ComboDriverType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.ComboDriverType.Location = new System.Drawing.Point(100, 12);
+            this.ComboDriverType.Name = "ComboDriverType";
+            this.ComboDriverType.Size = new System.Drawing.Size(180, 21);
+            this.ComboDriverType.TabIndex = 0;
+            this.ComboDriverType.SelectedIndexChanged += new System.EventHandler(this.ComboDriverType_SelectedIndexChanged);
+            // 
+            // label2
+            // 
+            this.label2.Location = new System.Drawing.Point(12, 45);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(80, 20);
+            this.label2.Text = "Driver Name";
+            // 
+            // txtDriverName
+            // 
+            this.txtDriverName.Location = new System.Drawing.Point(100, 42);
+            this.txtDriverName.Name = "txtDriverName";
+            this.txtDriverName.Size = new System.Drawing.Size(180, 20);
+            this.txtDriverName.TabIndex = 1;
+            // 
+            // lblInstance
+            // 
+            this.lblInstance.Location = new System.Drawing.Point(12, 75);
+            this.lblInstance.Name = "lblInstance";
+            this.lblInstance.Size = new System.Drawing.Size(80, 20);
+            this.lblInstance.Text = "Instance";
+            // 
+            // ComboInstance
+            // 
+            this.ComboInstance.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8" });
+            this.ComboInstance.Location = new System.Drawing.Point(100, 72);
+            this.ComboInstance.Name = "ComboInstance";
+            this.ComboInstance.Size = new System.Drawing.Size(80, 21);
+            this.ComboInstance.TabIndex = 2;
+            this.ComboInstance.Text = "1";
+            // 
+            // BtnMakeDriver
+            // 
+            this.BtnMakeDriver.Location = new System.Drawing.Point(100, 105);
+            this.BtnMakeDriver.Name = "BtnMakeDriver";
+            this.BtnMakeDriver.Size = new System.Drawing.Size(100, 25);
+            this.BtnMakeDriver.TabIndex = 3;
+            this.BtnMakeDriver.Text = "Make Driver";
+            this.BtnMakeDriver.Click += new System.EventHandler(this.BtnMakeDriver_Click);
+            // 
+            // FrmNewDrivercs
+            // 
+            this.ClientSize = new System.Drawing.Size(300, 145);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.ComboDriverType);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.txtDriverName);
+            this.Controls.Add(this.lblInstance);
+            this.Controls.Add(this.ComboInstance);
+            this.Controls.Add(this.BtnMakeDriver);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "FrmNewDrivercs";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "New Driver";
+            this.Load += new System.EventHandler(this.FrmNewDrivercs_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
         public string LogicFullName
         {

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
+using System.Xml;
 using Northwoods.Go;
 
 namespace VSFBEditor
@@ -42,6 +45,7 @@ namespace VSFBEditor
         private System.Windows.Forms.ToolStripMenuItem cutToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem insertCommentToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem newDriverToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolsToolStripMenuItem;
         private System.Windows.Forms.SplitContainer splitContainer1;
         private System.Windows.Forms.TreeView treeFBList;
@@ -70,6 +74,7 @@ namespace VSFBEditor
             this.cutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.insertCommentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.newDriverToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.treeFBList = new System.Windows.Forms.TreeView();
@@ -149,8 +154,13 @@ namespace VSFBEditor
             // 
             // projectToolStripMenuItem
             // 
+            this.projectToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.newDriverToolStripMenuItem});
             this.projectToolStripMenuItem.Name = "projectToolStripMenuItem";
             this.projectToolStripMenuItem.Text = "&Project";
+            this.newDriverToolStripMenuItem.Name = "newDriverToolStripMenuItem";
+            this.newDriverToolStripMenuItem.Text = "New &Driver...";
+            this.newDriverToolStripMenuItem.Click += new System.EventHandler(this.newDriverToolStripMenuItem_Click);
             // 
             // toolsToolStripMenuItem
             // 
@@ -397,6 +407,73 @@ namespace VSFBEditor
         {
             if (ActiveView != null)
                 ActiveView.Selection.Select(ActiveView.Doc.InsertComment());
+        }
+
+        /// <summary>
+        /// Makes driver templates in the project folder of the active diagram, for the target
+        /// hardware its .cfg names, and adds them to the .cfg's driver list.
+        /// </summary>
+        private void newDriverToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView == null || ActiveView.Doc.Location == "")
+            {
+                MessageBox.Show("Save the diagram first: drivers are made in its project folder.");
+                return;
+            }
+            string cfg = utility.GetFileName(ActiveView.Doc.Location) + ".cfg";
+            string key = pbsSecurityEditor.SecurityAPI.pbsGetKey();
+            FrmNewDrivercs frm = new FrmNewDrivercs();
+            frm.LogicFullName = ActiveView.Doc.Location;
+            if (File.Exists(cfg))
+            {
+                if (key != "")
+                    new softLogic_Security_Function.Security_Class().decrypt_File(cfg, key);
+                ReadOptions opt = new ReadOptions();
+                opt.ReadXml(cfg);
+                frm.TargetType = opt.GetOption("TargetH");
+                frm.DrvList = opt.GetDrvList();
+            }
+            int count = frm.DrvList.Count;
+            frm.ShowDialog(this);
+            if (frm.DrvList.Count != count)
+                SaveDrvList(cfg, frm.DrvList);
+            if (key != "")
+                new softLogic_Security_Function.Security_Class().encrypt_File(cfg, key);
+        }
+
+        /// <summary>
+        /// Writes the driver list into the Drivers node of a project's .cfg, as the Options form
+        /// saves it, keeping the other nodes; a missing .cfg is made holding only that node.
+        /// </summary>
+        public static void SaveDrvList(string pCfg, BindingList<DrvStruct> pDrvList)
+        {
+            XmlDocument doc = new XmlDocument();
+            if (File.Exists(pCfg))
+                doc.Load(pCfg);
+            else
+                doc.LoadXml("<?xml version=\"1.0\"?><Options><Version>1.0.0</Version></Options>");
+            XmlNode node = null;
+            foreach (XmlNode n in doc.DocumentElement.SelectNodes("Node"))
+                if (n["Name"] != null && n["Name"].InnerText == "Drivers")
+                    node = n;
+            if (node == null)
+            {
+                node = doc.DocumentElement.AppendChild(doc.CreateElement("Node"));
+                node.AppendChild(doc.CreateElement("Name")).InnerText = "Drivers";
+                node.AppendChild(doc.CreateElement("Desc")).InnerText = "Drivers";
+            }
+            XmlNode value = node["Value"] ?? node.AppendChild(doc.CreateElement("Value"));
+            value.RemoveAll();
+            foreach (DrvStruct aDS in pDrvList)
+            {
+                XmlElement drv = doc.CreateElement("Drv");
+                drv.SetAttribute("name", aDS.Name);
+                drv.SetAttribute("Path", aDS.Path);
+                drv.SetAttribute("Type", aDS.Type);
+                drv.SetAttribute("Enable", aDS.Enable.ToString());
+                value.AppendChild(drv);
+            }
+            doc.Save(pCfg);
         }
 
         private void propertyGrid1_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
