@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 using System.Windows.Forms;
-using pbsTag;
 using System.Xml;
 
 namespace VSFBEditor
@@ -316,6 +315,7 @@ namespace VSFBEditor
                                     // With the second argument set to true, WriteNode also copies
                                     // default attributes from the source document.
                                     textWritingApps.WriteNode(tableReader, true);
+                                    textWritingApps.WriteEndElement();
 
                                     if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                                     {
@@ -363,6 +363,7 @@ namespace VSFBEditor
                                     // it is copied whole.
                                     var tableReader = new XmlNodeReader(table.GetElementsByTagName("Tags")[0]);
                                     textWritingApps.WriteNode(tableReader, true);
+                                    textWritingApps.WriteEndElement();
 
                                     if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                                     {

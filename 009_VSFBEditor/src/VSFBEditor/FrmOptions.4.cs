@@ -4,9 +4,6 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using System.Linq;
 
-using Janus.Windows.GridEX;
-using Janus.Windows.GridEX.EditControls;
-using Janus.Windows.UI.Dock;
 using System.Threading;
 using System.Management;
 using System.Xml;

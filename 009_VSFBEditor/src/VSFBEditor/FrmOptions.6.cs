@@ -419,7 +419,8 @@ namespace VSFBEditor
             _ssh.Disconnect();
         }
         /// <summary>
-        /// Removes the first selected row of the driver grid after the user confirms.
+        /// Removes the driver of the first selected row from DrvList, and so from the grid bound to
+        /// it, after the user confirms.
         /// </summary>
         private void deleteDriverToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -431,7 +432,7 @@ namespace VSFBEditor
                     {
                         // If no row is selected, SelectedRows[0] throws. The empty catch turns
                         // that into no action.
-                        DGVDrv.Rows.RemoveAt(DGVDrv.SelectedRows[0].Index);
+                        DrvList.RemoveAt(DGVDrv.SelectedRows[0].Index);
                     }
                 }
             }

@@ -6,7 +6,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
-using TelnetRTU;
 
 
 namespace VSFBEditor

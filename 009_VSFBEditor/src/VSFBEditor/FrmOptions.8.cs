@@ -1,13 +1,9 @@
 using System;
 using System.Windows.Forms;
-using velvatix.Device;
 using System.IO;
 using System.Threading;
 using System.IO.Ports;
-using SerialCommunication;
-using velvatixLmp;
 using System.ServiceModel;
-using Miracle.SSHHelper;
 using Renci.SshNet;
 
 

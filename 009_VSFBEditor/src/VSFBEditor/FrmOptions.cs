@@ -10,13 +10,132 @@ using System.Xml.Xsl;
 using System.IO.Ports;
 
 
-using PsleImportLibrary;
 
 
 namespace VSFBEditor
 {
 	public partial class FrmOptions : System.Windows.Forms.Form
 	{
+		// The project file; the .cfg and .lx are named after it and the drivers' "\" paths start
+		// in its folder.
+		private string _ViewName;
+		private BindingList<DrvStruct> DrvList = new BindingList<DrvStruct>();
+		// The controller login and the choice of FTP/Telnet or SFTP/SSH are the editor's settings.
+		private bool _UseSFTP;
+		private string _LinuxUser;
+		private string _rootPass;
+		private string _FTPPort;
+		private TelnetConnection tc;
+
+		/// <summary>
+		/// The options of the project saved as pViewName: what its .cfg holds, or empty fields
+		/// when it has none yet.
+		/// </summary>
+		public FrmOptions(string pViewName)
+		{
+			InitializeComponent();
+			_ViewName = pViewName;
+			string OptPath = Application.StartupPath + "\\options.xml";
+			if (File.Exists(OptPath))
+			{
+				ReadOptions Opts = new ReadOptions();
+				Opts.ReadXml(OptPath);
+				_LinuxUser = Opts.GetOption("LinuxUser");
+				_rootPass = Opts.GetOption("RootPass");
+				_FTPPort = Opts.GetOption("FTPPort");
+				_UseSFTP = Opts.GetOption("UseSFTP") == "True";
+				// An edition offers only its own controllers (keys as in FrmNewDrivercs.SetIDEType).
+				switch (Opts.GetOption("IDEType"))
+				{
+					case "12D1D59A-DA09-4b1a-97CE-A3B802905192": FillcontrollerRennetix(); break;
+					case "5D796853-B131-4d20-8570-8BFF01210A44": FillcontrollerAMS(); break;
+					case "851CF225-EAEB-4cfe-B418-887E44507BA6": FillcontrollerTakin(); break;
+					case "349932E3-4FC2-4CCA-8F65-768EAF5CC03C": FillcontrollerBec(); break;
+				}
+			}
+			string TZPath = Application.StartupPath + "\\TimeZone";
+			if (Directory.Exists(TZPath))
+			{
+				foreach (string aFile in Directory.GetFiles(TZPath, "*", SearchOption.AllDirectories))
+					ComboTimeZone.Items.Add(aFile.Substring(TZPath.Length + 1));
+			}
+			string CfgPath = utility.GetFileName(_ViewName) + ".cfg";
+			if (File.Exists(CfgPath))
+				LoadOptions(CfgPath);
+			DGVDrv.DataSource = DrvList;
+			EnableItems();
+		}
+
+		/// <summary>
+		/// Fills the form from a .cfg as SaveOptions writes it. An encrypted .cfg is decrypted for
+		/// the reading and encrypted again.
+		/// </summary>
+		private void LoadOptions(string pPath)
+		{
+			ReadOptions Opts = new ReadOptions();
+			string Key = pbsSecurityEditor.SecurityAPI.pbsGetKey();
+			var Sec = new softLogic_Security_Function.Security_Class();
+			if (Key != "")
+				Sec.decrypt_File(pPath, Key);
+			try
+			{
+				Opts.ReadXml(pPath);
+			}
+			finally
+			{
+				if (Key != "")
+					Sec.encrypt_File(pPath, Key);
+			}
+			chVSLEOPC.Checked = Opts.GetOption("VSLEOPCEnable") == "True";
+			txtScanTime.Text = Opts.GetOption("LogicScanTime");
+			txtInstance.Text = Opts.GetOption("VSLEOPCInstance");
+			ComboTargetH.Text = Opts.GetOption("TargetH");
+			DrvDeadTime.Text = Opts.GetOption("OPCSRVDeadTime");
+			txtWDT.Text = Opts.GetOption("WDT");
+			txtTempPath.Text = Opts.GetOption("TempPath");
+			SetIP(Opts.GetOption("CIP"), txtIP1, txtIP2, txtIP3, txtIP4);
+			SetIP(Opts.GetOption("SubMask"), txtSub1, txtSub2, txtSub3, txtSub4);
+			SetIP(Opts.GetOption("Gateway"), txtGIP1, txtGIP2, txtGIP3, txtGIP4);
+			SetIP(Opts.GetOption("RCIP"), txtIP1R, txtIP2R, txtIP3R, txtIP4R);
+			SetIP(Opts.GetOption("MIP"), txtIP1M, txtIP2M, txtIP3M, txtIP4M);
+			SetIP(Opts.GetOption("Lan2CIP"), Lan2IP1, Lan2IP2, Lan2IP3, Lan2IP4);
+			SetIP(Opts.GetOption("Lan2CIPR"), Lan2IP1R, Lan2IP2R, Lan2IP3R, Lan2IP4R);
+			DrvList = Opts.GetDrvList();
+		}
+
+		private static void SetIP(string pIP, params TextBox[] pOctets)
+		{
+			string[] Parts = pIP.Split('.');
+			for (int i = 0; i < pOctets.Length; i++)
+				pOctets[i].Text = i < Parts.Length ? Parts[i] : "";
+		}
+
+		/// <summary>
+		/// Enables the file buttons of the UNO-1110 and the iRTU2020 only for that target.
+		/// </summary>
+		private void EnableItems()
+		{
+			flowUno1110.Enabled = ComboTargetH.Text == "UNO-1110" || ComboTargetH.Text == "UNO-1110LX";
+			flowIRTU2020.Enabled = ComboTargetH.Text == "iRTU2020";
+		}
+
+		/// <summary>
+		/// Deletes a logic file by FTP from a controller of the ECU-1911 family, which has no shell
+		/// to do it: pFile is taken from the FTP login folder. 0 when the file is gone.
+		/// </summary>
+		private int deletebyFTP4ECU1911(string pFile)
+		{
+			return new MngFtp("ftp://" + txtIP1.Text + "." + txtIP2.Text + "." + txtIP3.Text + "." + txtIP4.Text + ":" + _FTPPort, _LinuxUser, _rootPass).delete(pFile) ? 0 : 1;
+		}
+
+		/// <summary>
+		/// The same for a UC-7122/7124, whose logic lies in StorageDisk/PSLE under the login folder.
+		/// </summary>
+		private int deletebyFTP4UC7122(string pFile)
+		{
+			return deletebyFTP4ECU1911(pFile);
+		}
+
 		/// <summary>
 		/// Writes every option as a Node with Name, Desc and Value children under the Options root;
 		/// FileMode.Create replaces any existing .cfg file. Nothing here catches exceptions, so a

@@ -42,6 +42,7 @@ namespace VSFBEditor
         private System.Windows.Forms.ToolStripMenuItem cutToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem insertCommentToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem optionsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolsToolStripMenuItem;
         private System.Windows.Forms.SplitContainer splitContainer1;
         private System.Windows.Forms.TreeView treeFBList;
@@ -70,6 +71,7 @@ namespace VSFBEditor
             this.cutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.insertCommentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.optionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.treeFBList = new System.Windows.Forms.TreeView();
@@ -149,8 +151,13 @@ namespace VSFBEditor
             // 
             // projectToolStripMenuItem
             // 
+            this.projectToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.optionsToolStripMenuItem});
             this.projectToolStripMenuItem.Name = "projectToolStripMenuItem";
             this.projectToolStripMenuItem.Text = "&Project";
+            this.optionsToolStripMenuItem.Name = "optionsToolStripMenuItem";
+            this.optionsToolStripMenuItem.Text = "&Options...";
+            this.optionsToolStripMenuItem.Click += new System.EventHandler(this.optionsToolStripMenuItem_Click);
             // 
             // toolsToolStripMenuItem
             // 
@@ -374,6 +381,21 @@ namespace VSFBEditor
         {
             if (ActiveWindow != null)
                 ActiveWindow.Close();
+        }
+
+        /// <summary>
+        /// The options of the active project. They are kept beside the project file, so the
+        /// diagram must have been saved once.
+        /// </summary>
+        private void optionsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView == null || ActiveView.Doc.Location == "")
+            {
+                MessageBox.Show("Save the diagram first: the project options are kept beside the project file.", "Options");
+                return;
+            }
+            using (FrmOptions frm = new FrmOptions(ActiveView.Doc.Location))
+                frm.ShowDialog(this);
         }
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Configuration;
 using System.Windows.Forms;
-using FTP;
 using softLogic_Security_Function;
 using Renci.SshNet;
 
