@@ -45,6 +45,7 @@ namespace VSFBEditor
         private System.Windows.Forms.ToolStripMenuItem cutToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem insertCommentToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem optionsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem newDriverToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem searchToolStripMenuItem;
@@ -78,6 +79,7 @@ namespace VSFBEditor
             this.cutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.insertCommentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.optionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.newDriverToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.searchToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -163,9 +165,13 @@ namespace VSFBEditor
             // projectToolStripMenuItem
             // 
             this.projectToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.optionsToolStripMenuItem,
             this.newDriverToolStripMenuItem});
             this.projectToolStripMenuItem.Name = "projectToolStripMenuItem";
             this.projectToolStripMenuItem.Text = "&Project";
+            this.optionsToolStripMenuItem.Name = "optionsToolStripMenuItem";
+            this.optionsToolStripMenuItem.Text = "&Options...";
+            this.optionsToolStripMenuItem.Click += new System.EventHandler(this.optionsToolStripMenuItem_Click);
             this.newDriverToolStripMenuItem.Name = "newDriverToolStripMenuItem";
             this.newDriverToolStripMenuItem.Text = "New &Driver...";
             this.newDriverToolStripMenuItem.Click += new System.EventHandler(this.newDriverToolStripMenuItem_Click);
@@ -411,6 +417,21 @@ namespace VSFBEditor
         {
             if (ActiveWindow != null)
                 ActiveWindow.Close();
+        }
+
+        /// <summary>
+        /// The options of the active project. They are kept beside the project file, so the
+        /// diagram must have been saved once.
+        /// </summary>
+        private void optionsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveView == null || ActiveView.Doc.Location == "")
+            {
+                MessageBox.Show("Save the diagram first: the project options are kept beside the project file.", "Options");
+                return;
+            }
+            using (FrmOptions frm = new FrmOptions(ActiveView.Doc.Location))
+                frm.ShowDialog(this);
         }
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
