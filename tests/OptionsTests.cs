@@ -28,7 +28,7 @@ namespace Tests
                 Directory.CreateDirectory(Path.Combine(dir, d));
             Options(Path.Combine(dir, "CAN1", "options.xml"), "CanPort", "can0", "Instance", "1");
             new XElement("Root", new XElement("Devices", new XElement("Device", new XAttribute("Name", "Dev1"),
-                new XElement("Tag", new XAttribute("Name", "T1"))))).Save(Path.Combine(dir, "CAN1", "CanMTags.xml"));
+                new XElement("Tag", new XAttribute("Name", "T1"))))).Save(Path.Combine(dir, "CAN1", "CANMTags.xml"));
             Options(Path.Combine(dir, "UA1", "options.xml"), "ServerUrl", "opc.tcp://10.0.0.9:4840");
             new XElement("Root", new XElement("Tags", new XElement("Tag", new XAttribute("Name", "U1")))).Save(Path.Combine(dir, "UA1", "OPCUaTags.xml"));
             Options(Path.Combine(dir, "MB1", "options.xml"), "PhysicalLayer", "TCP", "TCPPort", "502");

@@ -252,7 +252,7 @@ namespace VSFBEditor
                                         var pbstempsecurity = new softLogic_Security_Function.Security_Class();
 
                                         pbstempsecurity.decrypt_File(Drvpath + "\\options.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                                        pbstempsecurity.decrypt_File(Drvpath + "\\CanMTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                                        pbstempsecurity.decrypt_File(Drvpath + "\\CANMTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                     }
                                     theService.ReadXml(Drvpath + "\\options.xml");
                                     textWritingApps.WriteAttributeString("CanPort", theService.GetOption("CanPort"));
@@ -307,7 +307,7 @@ namespace VSFBEditor
                                     textWritingApps.WriteEndElement();
 
                                     XmlDocument table = new XmlDocument();
-                                    table.Load(Drvpath + "\\CanMTags.xml");
+                                    table.Load(Drvpath + "\\CANMTags.xml");
                                     // Only the first Devices element in CanMTags.xml is copied,
                                     // and it is copied whole, with its full subtree, into the
                                     // output.
@@ -321,7 +321,7 @@ namespace VSFBEditor
                                     {
                                         var pbstempsecurity = new softLogic_Security_Function.Security_Class();
 
-                                        pbstempsecurity.encrypt_File(Drvpath + "\\CanMTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                                        pbstempsecurity.encrypt_File(Drvpath + "\\CANMTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                         pbstempsecurity.encrypt_File(Drvpath + "\\options.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                     }
                                     break;
@@ -1305,7 +1305,7 @@ namespace VSFBEditor
                                         var pbstempsecurity = new softLogic_Security_Function.Security_Class();
 
                                         pbstempsecurity.decrypt_File(Drvpath + "\\options.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                                        pbstempsecurity.decrypt_File(Drvpath + "\\DNP3tags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                                        pbstempsecurity.decrypt_File(Drvpath + "\\DNP3Tags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                     }
                                     theService.ReadXml(Drvpath + "\\options.xml");
                                     textWritingApps.WriteAttributeString("PhysicalLayer", theService.GetOption("PhysicalLayer"));
@@ -1428,7 +1428,7 @@ namespace VSFBEditor
 
                                     textWritingApps.WriteStartElement("Tags");
                                     XmlDocument table = new XmlDocument();
-                                    table.Load(Drvpath + "\\DNP3tags.xml");
+                                    table.Load(Drvpath + "\\DNP3Tags.xml");
                                     foreach (XmlNode link in table.GetElementsByTagName("Tag"))
                                     {
                                         textWritingApps.WriteStartElement("Tag");
@@ -1451,7 +1451,7 @@ namespace VSFBEditor
                                         var pbstempsecurity = new softLogic_Security_Function.Security_Class();
 
                                         pbstempsecurity.encrypt_File(Drvpath + "\\options.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                                        pbstempsecurity.encrypt_File(Drvpath + "\\DNP3tags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                                        pbstempsecurity.encrypt_File(Drvpath + "\\DNP3Tags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                     }
                                     break;
                                 }
@@ -1474,7 +1474,7 @@ namespace VSFBEditor
                                         var pbstempsecurity = new softLogic_Security_Function.Security_Class();
 
                                         pbstempsecurity.decrypt_File(Drvpath + "\\options.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                                        pbstempsecurity.decrypt_File(Drvpath + "\\ADSTAgs.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                                        pbstempsecurity.decrypt_File(Drvpath + "\\ADSTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                     }
                                     theService.ReadXml(Drvpath + "\\options.xml");
                                     textWritingApps.WriteAttributeString("txtNetID", theService.GetOption("txtNetID"));
@@ -1619,7 +1619,7 @@ namespace VSFBEditor
                                         var pbstempsecurity = new softLogic_Security_Function.Security_Class();
 
                                         pbstempsecurity.decrypt_File(Drvpath + "\\options.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                                        pbstempsecurity.decrypt_File(Drvpath + "\\DRGtags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                                        pbstempsecurity.decrypt_File(Drvpath + "\\DRGTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                     }
                                     theService.ReadXml(Drvpath + "\\options.xml");
                                     // Option names keep their "DNP." and "GSP." prefixes, so both
@@ -1657,7 +1657,7 @@ namespace VSFBEditor
 
                                     textWritingApps.WriteStartElement("Tags");
                                     XmlDocument table = new XmlDocument();
-                                    table.Load(Drvpath + "\\DRGtags.xml");
+                                    table.Load(Drvpath + "\\DRGTags.xml");
                                     foreach (XmlNode link in table.GetElementsByTagName("Tag"))
                                     {
                                         textWritingApps.WriteStartElement("Tag");
@@ -1680,7 +1680,7 @@ namespace VSFBEditor
                                         var pbstempsecurity = new softLogic_Security_Function.Security_Class();
 
                                         pbstempsecurity.encrypt_File(Drvpath + "\\options.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                                        pbstempsecurity.encrypt_File(Drvpath + "\\DRGtags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                                        pbstempsecurity.encrypt_File(Drvpath + "\\DRGTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                     }
                                     break;
                                 }
@@ -1702,7 +1702,7 @@ namespace VSFBEditor
                                         var pbstempsecurity = new softLogic_Security_Function.Security_Class();
 
                                         pbstempsecurity.decrypt_File(Drvpath + "\\options.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                                        pbstempsecurity.decrypt_File(Drvpath + "\\IECStags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                                        pbstempsecurity.decrypt_File(Drvpath + "\\IECSTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                     }
                                     theService.ReadXml(Drvpath + "\\options.xml");
                                     textWritingApps.WriteAttributeString("PhysicalLayer", theService.GetOption("PhysicalLayer"));
@@ -1783,7 +1783,7 @@ namespace VSFBEditor
 
                                     textWritingApps.WriteStartElement("Tags");
                                     XmlDocument table = new XmlDocument();
-                                    table.Load(Drvpath + "\\IECStags.xml");
+                                    table.Load(Drvpath + "\\IECSTags.xml");
                                     foreach (XmlNode link in table.GetElementsByTagName("Tag"))
                                     {
                                         textWritingApps.WriteStartElement("Tag");
@@ -1806,7 +1806,7 @@ namespace VSFBEditor
                                         var pbstempsecurity = new softLogic_Security_Function.Security_Class();
 
                                         pbstempsecurity.encrypt_File(Drvpath + "\\options.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                                        pbstempsecurity.encrypt_File(Drvpath + "\\IECStags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                                        pbstempsecurity.encrypt_File(Drvpath + "\\IECSTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                                     }
                                     break;
                                 }

@@ -136,8 +136,8 @@ namespace VSFBEditor
                     case "pbsCANMaster":
                         secKey = "";
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable()) secKey = pbsSecurityEditor.SecurityAPI.pbsGetKey();
-                        if (secKey == "") RunProcces.ExecuteProgram(Application.StartupPath, "gPsleEditor.exe", editpath + "\\options.xml  " + editpath + "\\CANMtags.xml");
-                        else RunProcces.ExecuteProgram(Application.StartupPath, "gPsleEditor.exe", editpath + "\\options.xml  " + editpath + "\\CANMtags.xml  " + secKey);
+                        if (secKey == "") RunProcces.ExecuteProgram(Application.StartupPath, "gPsleEditor.exe", editpath + "\\options.xml  " + editpath + "\\CANMTags.xml");
+                        else RunProcces.ExecuteProgram(Application.StartupPath, "gPsleEditor.exe", editpath + "\\options.xml  " + editpath + "\\CANMTags.xml  " + secKey);
                         break;
                     case "MQTT":
                         secKey = "";
