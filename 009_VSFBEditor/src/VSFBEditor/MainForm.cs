@@ -634,15 +634,46 @@ namespace VSFBEditor
                 return;
             }
             frm.Object = obj;
-            frm.ForceReadEvent += new ForceReadEventHandler(ForceRead);
+            frm.ForceReadEvent += e => ForceRead(view, e);
             frm.Show(this);
         }
 
         /// <summary>
         /// A lock, force or release request of FrmForceTags.
         /// </summary>
-        private void ForceRead(BelmeRex.ForceReadEventArgs e)
+        private void ForceRead(GoView view, BelmeRex.ForceReadEventArgs e)
         {
+            try
+            {
+                SendToController(MainPOUName(view), e.Cmd + " " + e.FBid + " " + e.FBLeftIndex + " " + e.ForcedValue + " " + e.TagName);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Force");
+            }
+        }
+
+        private TelnetConnection _Telnet;
+        private string _TelnetHost;
+
+        /// <summary>
+        /// Sends one line to the project's controller (the CIP of its .cfg) over Telnet, logging in
+        /// with the editor's settings; the session is kept for the next line.
+        /// </summary>
+        public void SendToController(string pProject, string pLine)
+        {
+            ReadOptions cfg = new ReadOptions();
+            cfg.ReadXml(utility.GetFileName(pProject) + ".cfg");
+            string host = cfg.GetOption("CIP");
+            if (_Telnet == null || !_Telnet.IsConnected || _TelnetHost != host)
+            {
+                ReadOptions opt = new ReadOptions();
+                opt.ReadXml(Application.StartupPath + "\\options.xml");
+                _Telnet = new TelnetConnection(host, 23);
+                _TelnetHost = host;
+                _Telnet.Login(opt.GetOption("LinuxUser"), opt.GetOption("RootPass"), 1000);
+            }
+            _Telnet.WriteLine(pLine);
         }
 
         public void ShowDrvSignals(GoView view, InputSignalCls obj)
