@@ -68,8 +68,13 @@ namespace Janus.Windows.UI.Tab
         {
             TabCancelEventArgs args = new TabCancelEventArgs(page);
             ClosingTab?.Invoke(this, args);
-            if (!args.Cancel)
-                TabPages.Remove(page);
+            if (args.Cancel)
+                return;
+            // Mono's TabControl throws when the selected last page is removed, so the page
+            // before it is selected first.
+            if (SelectedTab == page && TabPages.IndexOf(page) > 0)
+                SelectedIndex = TabPages.IndexOf(page) - 1;
+            TabPages.Remove(page);
         }
     }
 }

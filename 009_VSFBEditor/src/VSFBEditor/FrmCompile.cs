@@ -11,6 +11,7 @@ using System.ComponentModel;
 
 using System.IO.Compression;
 using softLogic_Security_Function;
+using BelmeRex;
 
 namespace VSFBEditor
 {
@@ -307,11 +308,11 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\DNP3tags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\DNP3Tags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         XmlDocument docDnp3 = new XmlDocument();
-                        docDnp3.Load(pAppPath + pDriver.Path + "\\DNP3tags.xml");
+                        docDnp3.Load(pAppPath + pDriver.Path + "\\DNP3Tags.xml");
                         foreach (XmlNode tag in docDnp3.GetElementsByTagName("Tag"))
                         {
                             retList.Add(pDriver.Name +":"+tag.Attributes["Name"].Value);
@@ -320,7 +321,7 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.encrypt_File(pAppPath + pDriver.Path + "\\DNP3tags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.encrypt_File(pAppPath + pDriver.Path + "\\DNP3Tags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         break;
@@ -328,7 +329,7 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\ADStags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\ADSTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         XmlDocument docAds = new XmlDocument();
@@ -350,11 +351,11 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\OPCUATags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\OPCUaTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         XmlDocument docUa = new XmlDocument();
-                        docUa.Load(pAppPath + pDriver.Path + "\\OPCUATags.xml");
+                        docUa.Load(pAppPath + pDriver.Path + "\\OPCUaTags.xml");
                         foreach (XmlNode tag in docUa.GetElementsByTagName("Tag"))
                         {
                             retList.Add(pDriver.Name + ":" + tag.Attributes["Name"].Value);
@@ -371,11 +372,11 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\DRGtags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\DRGTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         XmlDocument docDrg = new XmlDocument();
-                        docDrg.Load(pAppPath + pDriver.Path + "\\DRGtags.xml");
+                        docDrg.Load(pAppPath + pDriver.Path + "\\DRGTags.xml");
                         foreach (XmlNode tag in docDrg.GetElementsByTagName("Tag"))
                         {
                             retList.Add(pDriver.Name + ":" + tag.Attributes["Name"].Value);
@@ -384,7 +385,7 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.encrypt_File(pAppPath + pDriver.Path + "\\DRGtags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.encrypt_File(pAppPath + pDriver.Path + "\\DRGTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         break;
@@ -392,11 +393,11 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\SDPtags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\SDPTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         XmlDocument docSDP = new XmlDocument();
-                        docSDP.Load(pAppPath + pDriver.Path + "\\SDPtags.xml");
+                        docSDP.Load(pAppPath + pDriver.Path + "\\SDPTags.xml");
                         foreach (XmlNode tag in docSDP.GetElementsByTagName("Tag"))
                         {
                             retList.Add(pDriver.Name + ":" + tag.Attributes["Name"].Value);
@@ -405,7 +406,7 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.encrypt_File(pAppPath + pDriver.Path + "\\SDPtags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.encrypt_File(pAppPath + pDriver.Path + "\\SDPTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         break;
@@ -434,11 +435,11 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\IECStags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.decrypt_File(pAppPath + pDriver.Path + "\\IECSTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         XmlDocument docIEC870 = new XmlDocument();
-                        docIEC870.Load(pAppPath + pDriver.Path + "\\IECStags.xml");
+                        docIEC870.Load(pAppPath + pDriver.Path + "\\IECSTags.xml");
                         foreach (XmlNode tag in docIEC870.GetElementsByTagName("Tag"))
                         {
                             retList.Add(pDriver.Name + ":" + tag.Attributes["Name"].Value);
@@ -447,7 +448,7 @@ namespace VSFBEditor
                         if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                         {
                             Security_Class SecurityObj1 = new Security_Class();
-                            SecurityObj1.encrypt_File(pAppPath + pDriver.Path + "\\IECStags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            SecurityObj1.encrypt_File(pAppPath + pDriver.Path + "\\IECSTags.xml", pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
                         }
                         break;
@@ -639,9 +640,9 @@ namespace VSFBEditor
                         docLIO.Load(pAppPath + pDriver.Path + "\\Local_IO.xml");
                         // A file with no Target element lists plain Tag elements. With a Target,
                         // only the first Target's Type counts, and it must match one of the listed
-                        // values exactly. Each of those types adds a synthetic "SYS.Reset" tag
-                        // plus the Tag children of every Slot. Any other Type gives no tags for
-                        // this driver.
+                        // values exactly. The AMS and MRT types add a synthetic "SYS.Reset" tag
+                        // plus the Tag children of every Slot; APAX-5000 adds those children named
+                        // by slot. Any other Type gives no tags for this driver.
                         if (docLIO.GetElementsByTagName("Target").Count == 0)
                         {
                             foreach (XmlNode tag in docLIO.GetElementsByTagName("Tag"))
@@ -712,6 +713,21 @@ namespace VSFBEditor
                                                 }
                                             }
                                         }
+                                        else
+                                            if (docLIO.GetElementsByTagName("Target")[0].Attributes["Type"].Value == "APAX-5000")
+                                            {
+                                                // The pickers name an APAX tag by its slot: "S<S>.<Name>".
+                                                foreach (XmlNode tag in docLIO.GetElementsByTagName("Slot"))
+                                                {
+                                                    foreach (XmlNode item in tag.ChildNodes)
+                                                    {
+                                                        if (item.Name == "Tag")
+                                                        {
+                                                            retList.Add(pDriver.Name + ":S" + tag.Attributes["S"].Value + "." + item.Attributes["Name"].Value);
+                                                        }
+                                                    }
+                                                }
+                                            }
                         }
 
 
@@ -1405,8 +1421,8 @@ namespace VSFBEditor
         /// <summary>
         /// This builds one LogicStruct per block in sorted order, with one entry per input port and
         /// one per output port. A block that throws is left out, reported and sets _LogicHasError,
-        /// but the loop goes on and the save still runs. The return value reflects only the save,
-        /// so the success line can appear after block errors.
+        /// but the loop goes on and the save still runs. The return value reflects only the save;
+        /// the success line appears only when no block failed.
         /// </summary>
         private int CompileLogic()
         {
@@ -1567,9 +1583,9 @@ namespace VSFBEditor
             //XML File Save
             if (CompiledLogicList != null)
                 retval = SaveToXML(CompiledLogicList);
-            if (retval == 0)
+            if (retval == 0 && !_LogicHasError)
             {
-                AddtoCompileErrorList("Compiled Succeffuly");
+                AddtoCompileErrorList("Compiled Successfully");
             }
             return retval;
         }
@@ -1701,7 +1717,7 @@ namespace VSFBEditor
         /// </summary>
         private void treeView1_DoubleClick(object sender, EventArgs e)
         {
-            if (treeView1.SelectedNode.Tag != null)
+            if (treeView1.SelectedNode != null && treeView1.SelectedNode.Tag != null)
             {
                 if (treeView1.SelectedNode.Tag is InputSignalCls)
                 {

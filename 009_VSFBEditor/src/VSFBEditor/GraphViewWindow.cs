@@ -253,6 +253,32 @@ namespace VSFBEditor
         }
         #endregion
 
+        /// <summary>
+        /// Shows a POU diagram of the project in a tab of its own, named and keyed by the POU.
+        /// </summary>
+        internal void AddPOUTab(GraphDoc pDoc, string pName)
+        {
+            GraphView view = new GraphView();
+            view.Dock = DockStyle.Fill;
+            view.BackColor = _FBBackcolor;
+            view.Document = pDoc;
+            view.ObjectSingleClicked += new Northwoods.Go.GoObjectEventHandler(this.myView_ObjectSingleClicked);
+            view.ObjectEnterLeave += new Northwoods.Go.GoObjectEnterLeaveEventHandler(this.myView_ObjectEnterLeave);
+            Janus.Windows.UI.Tab.UITabPage page = new Janus.Windows.UI.Tab.UITabPage();
+            page.Name = page.Key = page.Text = pName;
+            page.Controls.Add(view);
+            uiTab1.TabPages.Add(page);
+            uiTab1.SelectedTab = page;
+        }
+
+        /// <summary>
+        /// The view of the POU tab with that name, or null.
+        /// </summary>
+        internal GraphView POUView(string pName)
+        {
+            return uiTab1.TabPages.ContainsKey(pName) ? uiTab1.TabPages[pName].Controls[0] as GraphView : null;
+        }
+
         // lose focus
         protected override void OnLeave(EventArgs evt)
         {
@@ -266,6 +292,10 @@ namespace VSFBEditor
         protected override void OnClosing(System.ComponentModel.CancelEventArgs evt)
         {
             base.OnClosing(evt);
+            // Each POU tab is closed as its own tab would be, so its edits are offered for saving.
+            foreach (Janus.Windows.UI.Tab.UITabPage page in uiTab1.TabPages)
+                if (page != uiTabPage1)
+                    MainForm.App.ClosePOU(Path.GetDirectoryName(myView.Doc.Location), page.Text);
             // The prompt appears only when this is the last window on a modified document. Other
             // windows keep the edits alive.
             if (Doc.IsModified)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Northwoods.Go;
 
@@ -42,6 +43,8 @@ namespace VSFBEditor
         private System.Windows.Forms.ToolStripMenuItem cutToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem insertCommentToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem projectToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem addPOUToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem compileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolsToolStripMenuItem;
         private System.Windows.Forms.SplitContainer splitContainer1;
         private System.Windows.Forms.TreeView treeFBList;
@@ -70,6 +73,8 @@ namespace VSFBEditor
             this.cutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.insertCommentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.projectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.addPOUToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.compileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.treeFBList = new System.Windows.Forms.TreeView();
@@ -149,8 +154,17 @@ namespace VSFBEditor
             // 
             // projectToolStripMenuItem
             // 
+            this.projectToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.addPOUToolStripMenuItem,
+            this.compileToolStripMenuItem});
             this.projectToolStripMenuItem.Name = "projectToolStripMenuItem";
             this.projectToolStripMenuItem.Text = "&Project";
+            this.addPOUToolStripMenuItem.Name = "addPOUToolStripMenuItem";
+            this.addPOUToolStripMenuItem.Text = "Add &POU...";
+            this.addPOUToolStripMenuItem.Click += new System.EventHandler(this.addPOUToolStripMenuItem_Click);
+            this.compileToolStripMenuItem.Name = "compileToolStripMenuItem";
+            this.compileToolStripMenuItem.Text = "&Compile";
+            this.compileToolStripMenuItem.Click += new System.EventHandler(this.compileToolStripMenuItem_Click);
             // 
             // toolsToolStripMenuItem
             // 
@@ -252,11 +266,17 @@ namespace VSFBEditor
         }
 
         /// <summary>
-        /// The view being edited in the active window, or null.
+        /// The view being edited in the active window (that of its selected POU tab), or null.
         /// </summary>
         public GraphView ActiveView
         {
-            get { return ActiveWindow == null ? null : ActiveWindow.View; }
+            get
+            {
+                if (ActiveWindow == null)
+                    return null;
+                GraphView pou = ActiveWindow.POUView(ActiveWindow.CurSelectedPage.Name);
+                return pou != null ? pou : ActiveWindow.View;
+            }
         }
 
         protected override void OnMdiChildActivate(EventArgs e)
@@ -349,12 +369,69 @@ namespace VSFBEditor
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            GraphViewWindow.Open(this, _FBIODef, _FBBackColor, propertyGrid1);
+            GraphViewWindow gv = GraphViewWindow.Open(this, _FBIODef, _FBBackColor, propertyGrid1);
+            if (gv != null)
+                foreach (string pou in Directory.GetFiles(Path.GetDirectoryName(gv.Doc.Location), "*.pou"))
+                    ShowPOU(gv, Path.GetFileNameWithoutExtension(pou));
+        }
+
+        /// <summary>
+        /// Shows the POU &lt;name&gt;.pou of the window's project folder in a tab: read from its
+        /// file, or a new diagram saved there when there is none.
+        /// </summary>
+        private void ShowPOU(GraphViewWindow pWin, string pName)
+        {
+            if (pName == "" || pName == "MainPOU" || pWin.POUView(pName) != null)
+                return;
+            string loc = Path.GetDirectoryName(pWin.Doc.Location) + "\\" + pName + ".pou";
+            GraphDoc doc = new GraphDoc(_FBIODef, Application.StartupPath);
+            bool exists = File.Exists(loc);
+            if (exists)
+            {
+                softLogic_Security_Function.Security_Class sc = new softLogic_Security_Function.Security_Class();
+                if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
+                    sc.decrypt_File(loc, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                using (FileStream fs = File.OpenRead(loc))
+                    doc.LoadFile(fs);
+                if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
+                    sc.encrypt_File(loc, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+            }
+            GraphDoc.SetDoc(ref doc, loc);
+            if (!exists)
+                SavePOU(doc);
+            pWin.AddPOUTab(doc, pName);
+        }
+
+        private static void SavePOU(GraphDoc pDoc)
+        {
+            using (FileStream fs = File.Open(pDoc.Location, FileMode.Create))
+                pDoc.Store(fs, pDoc.Location);
+            if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
+                new softLogic_Security_Function.Security_Class().encrypt_File(pDoc.Location, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+        }
+
+        private void addPOUToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveWindow == null || ActiveWindow.Doc.Location == "")
+                return;
+            ShowPOU(ActiveWindow, Microsoft.VisualBasic.Interaction.InputBox("POU name:", "Add POU", ""));
+        }
+
+        private void compileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ActiveWindow == null || ActiveWindow.Doc.Location == "")
+                return;
+            FrmCompile frm = new FrmCompile();
+            frm.View = ActiveWindow.View;
+            frm.FBIODef = _FBIODef;
+            frm.Show(this);
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (ActiveWindow != null && ActiveWindow.Save())
+            if (ActiveView != null && ActiveView != ActiveWindow.View)
+                SavePOU(ActiveView.Doc);
+            else if (ActiveWindow != null && ActiveWindow.Save())
                 ActiveWindow.Text = ActiveWindow.Doc.Location;
         }
 
@@ -436,8 +513,20 @@ namespace VSFBEditor
         {
         }
 
+        /// <summary>
+        /// A POU tab is closing: its diagram is saved if the user wants its changes kept.
+        /// </summary>
         public void ClosePOU(string pProjectDir, string pPOUName)
         {
+            foreach (Form child in MdiChildren)
+            {
+                GraphViewWindow win = child as GraphViewWindow;
+                GraphView pou = win == null ? null : win.POUView(pPOUName);
+                if (pou != null && pou.Doc.Location == pProjectDir + "\\" + pPOUName + ".pou" && pou.Doc.IsModified
+                    && MessageBox.Show(this, "Save modified POU?\r\n" + pPOUName,
+                    "Closing Modified POU", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    SavePOU(pou.Doc);
+            }
         }
 
         public void ShowForceSignals(GoView view, InputSignalCls obj)
