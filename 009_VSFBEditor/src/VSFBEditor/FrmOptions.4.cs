@@ -272,9 +272,9 @@ namespace VSFBEditor
                          MngFtp ftp = new MngFtp("ftp://" + txtIP1.Text + "." + txtIP2.Text + "." + txtIP3.Text + "." + txtIP4.Text
                              + ":" + _FTPPort, _LinuxUser, _rootPass);
 
-                         if (System.IO.File.Exists(Application.StartupPath + "\\license\\" + txtLicense.Text.Replace("-","_")+ ".lic"))
+                         if (System.IO.File.Exists(Application.StartupPath + "\\License\\" + txtLicense.Text.Replace("-","_")+ ".lic"))
                          {
-                             ftp.upload(@"/home/velvatixLX/license.lic", Application.StartupPath + "\\license\\" + txtLicense.Text.Replace("-", "_")+ ".lic");
+                             ftp.upload(@"/home/velvatixLX/license.lic", Application.StartupPath + "\\License\\" + txtLicense.Text.Replace("-", "_")+ ".lic");
                              MessageBox.Show("License is Transfered to controller ");
                          }
                          else
@@ -292,13 +292,13 @@ namespace VSFBEditor
                         sftp.Connect();
                         sftp.ChangeDirectory("/home/velvatixLX/");
 
-                        if (System.IO.File.Exists(Application.StartupPath + "\\license\\" + txtLicense.Text.Replace("-", "_") + ".lic"))
+                        if (System.IO.File.Exists(Application.StartupPath + "\\License\\" + txtLicense.Text.Replace("-", "_") + ".lic"))
                         {
-                            System.IO.File.Delete(Application.StartupPath + "\\license\\license.lic");
-                            System.IO.File.Move(Application.StartupPath + "\\license\\"+txtLicense.Text.Replace("-", "_") + ".lic"
-                                , Application.StartupPath + "\\license\\license.lic");
+                            System.IO.File.Delete(Application.StartupPath + "\\License\\license.lic");
+                            System.IO.File.Move(Application.StartupPath + "\\License\\"+txtLicense.Text.Replace("-", "_") + ".lic"
+                                , Application.StartupPath + "\\License\\license.lic");
 
-                            SendFileToServer.Send(sftp, Application.StartupPath + "\\license\\license.lic", "license.lic");
+                            SendFileToServer.Send(sftp, Application.StartupPath + "\\License\\license.lic", "license.lic");
                             MessageBox.Show("License is Transfered to controller ");
                         }
                         else
@@ -332,10 +332,10 @@ namespace VSFBEditor
                     MngFtp ftp = new MngFtp("ftp://" + txtIP1.Text + "." + txtIP2.Text + "." + txtIP3.Text + "."
                         + txtIP4.Text + ":" + _FTPPort, _LinuxUser, _rootPass);
 
-                    if (System.IO.File.Exists(Application.StartupPath + "\\temp\\license.lic"))
-                        System.IO.File.Delete(Application.StartupPath +"\\temp\\license.lic");
+                    if (System.IO.File.Exists(Application.StartupPath + "\\Temp\\license.lic"))
+                        System.IO.File.Delete(Application.StartupPath +"\\Temp\\license.lic");
 
-                    ftp.download(@"/home/velvatixLX/license.lic", Application.StartupPath + "\\temp\\license.lic");
+                    ftp.download(@"/home/velvatixLX/license.lic", Application.StartupPath + "\\Temp\\license.lic");
 
                 }
                 else//----------- Connect to SFTP Server and transfer files---------------
@@ -347,8 +347,8 @@ namespace VSFBEditor
                             + txtIP4.Text, _LinuxUser,
                             new Renci.SshNet.PasswordAuthenticationMethod(_LinuxUser, _rootPass));
 
-                    if (System.IO.File.Exists(Application.StartupPath + "\\temp\\license.lic"))
-                        System.IO.File.Delete(Application.StartupPath + "\\temp\\license.lic");
+                    if (System.IO.File.Exists(Application.StartupPath + "\\Temp\\license.lic"))
+                        System.IO.File.Delete(Application.StartupPath + "\\Temp\\license.lic");
 
                     var sftp = new Renci.SshNet.SftpClient(connectionInfo);
                     sftp.Connect();
@@ -356,7 +356,7 @@ namespace VSFBEditor
 
 
 
-                    FileStream file = File.OpenWrite(Application.StartupPath + "\\temp\\license.lic");
+                    FileStream file = File.OpenWrite(Application.StartupPath + "\\Temp\\license.lic");
                     sftp.DownloadFile(@"/home/velvatixLX/license.lic", file);
 
                     sftp.Disconnect();
@@ -372,7 +372,7 @@ namespace VSFBEditor
                 string _IEC = "";
                 string _BACNET = "";
 
-                if (DecriptFile(Application.StartupPath + "\\temp\\license.lic", ref _LicKey, ref _MACID, ref _Modbus, ref _DNP3, ref _IEC, ref _BACNET))
+                if (DecriptFile(Application.StartupPath + "\\Temp\\license.lic", ref _LicKey, ref _MACID, ref _Modbus, ref _DNP3, ref _IEC, ref _BACNET))
                 {
                     txtLicense.Text = _LicKey;
                     txtMACID.Text = _MACID;

@@ -369,7 +369,7 @@ namespace VSFBEditor
 
                     if (tc.IsConnected)
                     {
-                        tc.WriteLine("/home/velvatixLX/cert/create_self-signed.py /home/velvatixLX/cert/  & >> /mnt/ramdisk/makeopcuacert.txt");
+                        tc.WriteLine("/home/velvatixLX/cert/create_self-signed.py /home/velvatixLX/cert/ >> /mnt/ramdisk/makeopcuacert.txt");
 
                         Thread.Sleep(5000);
                         ftp.download("/mnt/ramdisk/makeopcuacert.txt", Application.StartupPath + "\\Temp\\makeopcuacert.txt");
@@ -406,7 +406,7 @@ namespace VSFBEditor
 
                     }
 
-                    ExecuteSSH(this.txtIP1.Text + "." + this.txtIP2.Text + "." + this.txtIP3.Text + "." + this.txtIP4.Text, "/home/velvatixLX/cert/create_self-signed.py  /home/velvatixLX/cert/ & >> /mnt/ramdisk/makeopcuacert.txt", "");
+                    ExecuteSSH(this.txtIP1.Text + "." + this.txtIP2.Text + "." + this.txtIP3.Text + "." + this.txtIP4.Text, "/home/velvatixLX/cert/create_self-signed.py  /home/velvatixLX/cert/ >> /mnt/ramdisk/makeopcuacert.txt", "");
 
                     Thread.Sleep(5000);
                     if (File.Exists(Application.StartupPath + "\\Temp\\makeopcuacert.txt"))

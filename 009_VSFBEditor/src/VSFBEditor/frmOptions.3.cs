@@ -360,13 +360,13 @@ namespace VSFBEditor
                                 client.RunCommand("rm  /mnt/ramdisk/d.txt");
                                 client.RunCommand("date >> /mnt/ramdisk/d.txt");
                                 Renci.SshNet.ConnectionInfo ConnNfo = new Renci.SshNet.ConnectionInfo(txtIP1.Text + "."  + txtIP2.Text + "." + txtIP3.Text + "." + txtIP4.Text, this._LinuxUser, new Renci.SshNet.AuthenticationMethod[] { new Renci.SshNet.PasswordAuthenticationMethod(_LinuxUser, this._rootPass) });
-                                if (System.IO.File.Exists(Application.StartupPath + "\\temp\\d.txt"))
+                                if (System.IO.File.Exists(Application.StartupPath + "\\Temp\\d.txt"))
                                 {
-                                    System.IO.File.Delete(Application.StartupPath + "\\temp\\d.txt");
+                                    System.IO.File.Delete(Application.StartupPath + "\\Temp\\d.txt");
                                 }
                                 var sftp = new Renci.SshNet.SftpClient(ConnNfo);
                                 sftp.Connect();
-                                System.IO.FileStream fs = System.IO.File.OpenWrite(Application.StartupPath + "\\temp\\d.txt");
+                                System.IO.FileStream fs = System.IO.File.OpenWrite(Application.StartupPath + "\\Temp\\d.txt");
                                 sftp.DownloadFile("/mnt/ramdisk/d.txt", fs);
                                 sftp.Disconnect();
                                 fs.Close();
@@ -410,7 +410,7 @@ namespace VSFBEditor
                     {
                         tc.WriteLine("ntpdate " + QuoteShellArgument(txtNTPServer.Text));
                         tc.Read();
-                        tc.WriteLine("hwclock –w");
+                        tc.WriteLine("hwclock -w");
                         tc.Read();
                         MessageBox.Show("controller Time Set successfuly ");
                     }
@@ -431,7 +431,7 @@ namespace VSFBEditor
                             try
                             {
                                 client.RunCommand("ntpdate " + QuoteShellArgument(txtNTPServer.Text));
-                                client.RunCommand("hwclock –w");
+                                client.RunCommand("hwclock -w");
                                 MessageBox.Show("controller Time Set successfuly by SSH");
                             }
                             catch
