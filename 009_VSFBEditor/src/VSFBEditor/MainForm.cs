@@ -500,12 +500,12 @@ namespace VSFBEditor
         /// </summary>
         private void optionsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (ActiveView == null || ActiveView.Doc.Location == "")
+            if (ActiveWindow == null || ActiveWindow.Doc.Location == "")
             {
                 MessageBox.Show("Save the diagram first: the project options are kept beside the project file.", "Options");
                 return;
             }
-            using (FrmOptions frm = new FrmOptions(ActiveView.Doc.Location))
+            using (FrmOptions frm = new FrmOptions(ActiveWindow.Doc.Location))
                 frm.ShowDialog(this);
         }
 
@@ -538,15 +538,15 @@ namespace VSFBEditor
         /// </summary>
         private void newDriverToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (ActiveView == null || ActiveView.Doc.Location == "")
+            if (ActiveWindow == null || ActiveWindow.Doc.Location == "")
             {
                 MessageBox.Show("Save the diagram first: drivers are made in its project folder.");
                 return;
             }
-            string cfg = utility.GetFileName(ActiveView.Doc.Location) + ".cfg";
+            string cfg = utility.GetFileName(ActiveWindow.Doc.Location) + ".cfg";
             string key = pbsSecurityEditor.SecurityAPI.pbsGetKey();
             FrmNewDrivercs frm = new FrmNewDrivercs();
-            frm.LogicFullName = ActiveView.Doc.Location;
+            frm.LogicFullName = ActiveWindow.Doc.Location;
             if (File.Exists(cfg))
             {
                 if (key != "")
