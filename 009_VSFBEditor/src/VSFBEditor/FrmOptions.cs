@@ -67,25 +67,12 @@ namespace VSFBEditor
 		}
 
 		/// <summary>
-		/// Fills the form from a .cfg as SaveOptions writes it. An encrypted .cfg is decrypted for
-		/// the reading and encrypted again.
+		/// Fills the form from a .cfg as SaveOptions writes it.
 		/// </summary>
 		private void LoadOptions(string pPath)
 		{
 			ReadOptions Opts = new ReadOptions();
-			string Key = pbsSecurityEditor.SecurityAPI.pbsGetKey();
-			var Sec = new softLogic_Security_Function.Security_Class();
-			if (Key != "")
-				Sec.decrypt_File(pPath, Key);
-			try
-			{
-				Opts.ReadXml(pPath);
-			}
-			finally
-			{
-				if (Key != "")
-					Sec.encrypt_File(pPath, Key);
-			}
+			Opts.ReadProjectXml(pPath);
 			chVSLEOPC.Checked = Opts.GetOption("VSLEOPCEnable") == "True";
 			txtScanTime.Text = Opts.GetOption("LogicScanTime");
 			txtInstance.Text = Opts.GetOption("VSLEOPCInstance");

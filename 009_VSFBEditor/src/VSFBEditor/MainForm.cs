@@ -750,7 +750,7 @@ namespace VSFBEditor
         public void SendToController(string pProject, string pLine)
         {
             ReadOptions cfg = new ReadOptions();
-            cfg.ReadXml(utility.GetFileName(pProject) + ".cfg");
+            cfg.ReadProjectXml(utility.GetFileName(pProject) + ".cfg");
             string host = cfg.GetOption("CIP");
             if (_Telnet == null || !_Telnet.IsConnected || _TelnetHost != host)
             {

@@ -29,6 +29,27 @@ namespace VSFBEditor
             _Doc.Load(pPath);
         }
 
+        /// <summary>
+        /// Reads a project file that is kept encrypted while security is on: it is decrypted for
+        /// the reading and encrypted again.
+        /// </summary>
+        public void ReadProjectXml(string pPath)
+        {
+            string Key = pbsSecurityEditor.SecurityAPI.pbsGetKey();
+            var Sec = new softLogic_Security_Function.Security_Class();
+            if (Key != "")
+                Sec.decrypt_File(pPath, Key);
+            try
+            {
+                ReadXml(pPath);
+            }
+            finally
+            {
+                if (Key != "")
+                    Sec.encrypt_File(pPath, Key);
+            }
+        }
+
         private XmlNode GetNode(string pName)
         {
             XmlNodeList nodes = _Doc.GetElementsByTagName("Node");
