@@ -6,7 +6,7 @@ cd "$(dirname "$0")/../.."
 CTL=$(mktemp -d)
 /usr/bin/python3 stubs/controller/controller.py --sandbox "$CTL/sandbox" >"$CTL/log" 2>&1 &
 CTLPID=$!
-trap 'kill $CTLPID 2>/dev/null; rm -rf "$CTL"' EXIT
+trap 'kill $CTLPID 2>/dev/null; wait $CTLPID; rm -rf "$CTL"' EXIT
 i=0
 until grep -q 'controller ready' "$CTL/log"; do
     i=$((i + 1))
