@@ -130,6 +130,14 @@ namespace Tests
                 Assert.Equal(new object[] { false, true }, Auto(h, "true", "1", "3.5", "false"));
                 Assert.Equal(new object[] { false, false }, Auto(h, "false", "1", "3.5", "false"));
             }
+            using (var h = new BlockHost())
+            {
+                // AutoMngV2 (as above, with seven switches, four pumps and six ranges) in its top
+                // band: the lead and the next two run, so the fourth pump starts.
+                var run = P(h, "AutoMngV2", "true", "1", "false", "true", "10", "false", "false", "false", "false", "false", "false", "false", "false",
+                    "true", "true", "true", "true", "true", "true", "true", "false", "0", "1", "2", "3", "4", "5", "6", "4", "0");
+                Assert.Equal(new object[] { false, false, false, true }, run);
+            }
         }
 
         [Fact]

@@ -3024,8 +3024,8 @@ namespace PumpControl
                             // in when a pump in the first three slots is unavailable and not
                             // running.
                             int backup = (lead + 3) % 4;
-                            // Only the lead and the next two pumps are scanned, at most one start
-                            // per cycle.
+                            // The lead and the next two pumps are scanned, then the backup, with
+                            // at most one start per cycle.
                             for (int i = 0; i < 3; i++)
                             {
                                 int j = (lead + i) % 4;
@@ -3045,6 +3045,13 @@ namespace PumpControl
                                         }
                                     }
                                 }
+                            }
+                            // If none of the first three slots could start, the backup is tried
+                            // directly.
+                            if (!cmdrun && pON[backup] && !cpFBS[backup])
+                            {
+                                P1P2P3P4[backup] = true;
+                                cmdrun = true;
                             }
                         }
                     }
