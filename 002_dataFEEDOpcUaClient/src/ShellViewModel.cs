@@ -1350,9 +1350,10 @@ namespace dataFEEDOpcUaClient
             catch (Exception error)
             {
                 ApplicationManagement.Log(TraceMasks.Error, "ShellViewModel.SaveProject", "Save error: " + error.Message, error);
+                return false;
             }
-            // Returns false only when the user cancels the save dialog. CloseProject relies on
-            // this to abort closing.
+            // Returns false when the user cancels the save dialog or when saving fails.
+            // CloseProject relies on this to abort closing.
             return true;
         }
 
