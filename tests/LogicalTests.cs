@@ -53,7 +53,8 @@ namespace Tests
                 Assert.False(B(h, "RS_FF", "true", "true"));   // reset wins a tie
                 Assert.True(B(h, "SR_FF", "true", "true"));    // set wins a tie
                 Assert.True(B(h, "JK_FF", "true", "true"));    // both rising toggles false to true
-                Assert.False(B(h, "JK_FF", "false", "false"));
+                Assert.True(B(h, "JK_FF", "false", "false"));  // no edge holds Q
+                Assert.False(B(h, "JK_FF", "false", "true"));  // K rising alone clears it
                 Assert.True(B(h, "JK_FF", "true", "false"));
             }
         }

@@ -735,8 +735,7 @@ namespace Logical
         }
 
         /// <summary>
-        /// The saved output TmpQ feeds only the toggle case; the new output is rebuilt from false
-        /// on every call.
+        /// The saved output TmpQ is held on calls without an edge and feeds the toggle case.
         /// </summary>
         static public void JK_FF(List<object> Obji, ref List<object> Objo)
         {
@@ -773,10 +772,9 @@ namespace Logical
                 }
             }
 
-            // Because tmp starts false, the output is true only on a call where J rises alone or
-            // where J and K rise together with a false previous Q; on any call without such an
-            // edge it returns false.
-            bool tmp = false;
+            // Because tmp starts from the previous Q, a J edge alone sets it, a K edge alone
+            // clears it, and on any call without such an edge the output holds.
+            bool tmp = tmpQ;
             if (!JOld)
             {
                 if (J)
