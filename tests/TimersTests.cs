@@ -71,6 +71,13 @@ namespace Tests
                 Assert.Equal(0.0, T(h, "RampGen2", "true", "10000", "45")[0]);
                 Thread.Sleep(20);
                 Assert.InRange((double)T(h, "RampGen2", "true", "10000", "45")[0], 0.015, 0.5);
+                // A run stopped on the falling leg starts again on the rising leg.
+                Thread.Sleep(20);
+                T(h, "RampGen2", "true", "10", "45");
+                T(h, "RampGen2", "false", "10", "45");
+                T(h, "RampGen2", "true", "10000", "45");
+                Thread.Sleep(20);
+                Assert.InRange((double)T(h, "RampGen2", "true", "10000", "45")[0], 0.015, 0.5);
 
                 Assert.Equal(0.0, T(h, "SinGen", "true", "1")[0]);
                 Thread.Sleep(20);

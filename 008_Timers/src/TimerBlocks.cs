@@ -585,12 +585,13 @@ namespace Timers
 
             //Выпонение алгоритма работы таймера
             {
-                // State is not reset on a rising edge. The first leg of a new run continues from
-                // the stored direction and can therefore start falling.
+                // State is reset on a rising edge, so the first leg of a new run is always the
+                // rising leg.
                 if (!TrgOld && TrgIn != false) //Появление переднего фронта входных данных
                 {
                     TmpTime = DateTime.Now;
                     TmpQ = 0;
+                    State = 0;
                 }
                 else if (TrgOld && TrgIn != false)
                 {
