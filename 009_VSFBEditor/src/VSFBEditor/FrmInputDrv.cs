@@ -140,6 +140,8 @@ namespace VSFBEditor
             // Attached here rather than in the designer code. Expansion needs View to be set,
             // because tag paths are built from the document location.
             SignalTree.AfterExpand += new TreeViewEventHandler(GroupExpanded);
+            try
+            {
             if (System.IO.File.Exists(SecurityCfgPath))
             {
                 XmlDocument doc = new XmlDocument();
@@ -194,13 +196,21 @@ namespace VSFBEditor
 
             }
 
-            // This check is separate from the File.Exists test, so the encrypt call runs whenever
-            // security is on, whether or not the file was read.
-            if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
+            }
+            catch (System.Exception ex)
             {
-                Security_Class ss = new Security_Class();
-                ss.encrypt_File(SecurityCfgPath, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                // This check is separate from the File.Exists test, so the encrypt call runs whenever
+                // security is on, whether or not the file was read.
+                if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
+                {
+                    Security_Class ss = new Security_Class();
+                    ss.encrypt_File(SecurityCfgPath, pbsSecurityEditor.SecurityAPI.pbsGetKey());
 
+                }
             }
 
         }
@@ -220,10 +230,10 @@ namespace VSFBEditor
             // the filter does not refresh an already expanded driver; it has to be collapsed and
             // expanded again.
             selectedNode.Nodes.Clear();
+            string tmpFileName = "";
             try
             {
                 SelectedDriver = nStr;
-                string tmpFileName = "";
                 // AfterExpand fires only for nodes with children, and only driver root nodes have
                 // them, so the Tag here is always a DrvTagStruct.
                 DrvTagStruct tmpSettings = (DrvTagStruct)selectedNode.Tag;
@@ -1636,6 +1646,11 @@ namespace VSFBEditor
                 // Any failure while expanding is reported in a message box, including a missing
                 // file, malformed XML, a missing attribute or a View that was never set. Children
                 // added before the failure stay in the tree.
+                if (tmpFileName != "" && System.IO.File.Exists(tmpFileName) && pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
+                {
+                    Security_Class ss = new Security_Class();
+                    ss.encrypt_File(tmpFileName, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                }
                 MessageBox.Show(ex.Message);
             }
 
