@@ -51,14 +51,13 @@ namespace VSFBEditor
                     withBlock.WriteString("1.0.0");
                     withBlock.WriteEndElement();
 
-                    // Both comparisons must be non-zero, so this fallback SYS.Reset tag is written
-                    // for every target except AMS-R4000-RTU and MRT. Those two write their own
-                    // SYS.Reset inside a SYS slot, at address 35 and 0. MRTR is not excluded here,
-                    // so an MRTR file gets this root-level SYS.Reset as well as the one inside its
-                    // SYS slot. The single & evaluates both comparisons but gives the same result
-                    // as && for these two booleans. An unknown target type still gets a valid file
+                    // All comparisons must be non-zero, so this fallback SYS.Reset tag is written
+                    // for every target except AMS-R4000-RTU, MRT and MRTR. Those write their own
+                    // SYS.Reset inside a SYS slot, at address 35 and 0.
+                    // The single & evaluates every comparison but gives the same result
+                    // as && for these booleans. An unknown target type still gets a valid file
                     // holding only Version and this tag.
-                    if (Operators.CompareString(_TargetType, "AMS-R4000-RTU", false) != 0 & Operators.CompareString(_TargetType, "MRT", false) != 0)
+                    if (Operators.CompareString(_TargetType, "AMS-R4000-RTU", false) != 0 & Operators.CompareString(_TargetType, "MRT", false) != 0 & Operators.CompareString(_TargetType, "MRTR", false) != 0)
                     {
                         withBlock.WriteStartElement("Tag");
                         // The root-level SYS.Reset tag gets Type SYS, Init 0 and Address 0.
