@@ -78,9 +78,9 @@ namespace VSFBEditor
                         MessageBox.Show("There is no LAN Configuration File .");
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
