@@ -75,5 +75,19 @@ namespace Tests
             }
             Directory.Delete(dir, true);
         }
+
+        [Fact]
+        public void OpcUaServerModelAndSubsystemUseOneNamespace()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "uaserver-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Options(Path.Combine(dir, "options.xml"), "TCPPort", "4840");
+            new XElement("Root", new XElement("Tags")).Save(Path.Combine(dir, "OPCUaTags.xml"));
+            using (var frm = new FrmOptions(Path.Combine(dir, "Plant.xml")))
+                typeof(FrmOptions).GetMethod("MakeOPCUaServerCfgFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { dir });
+            Func<string, string> uri = f => XElement.Load(Path.Combine(dir, f)).Descendants().First(e => e.Name.LocalName == "Uri").Value;
+            Assert.Equal(uri("pslemodel.xml"), uri("pslemodelsub.xml"));
+            Directory.Delete(dir, true);
+        }
     }
 }

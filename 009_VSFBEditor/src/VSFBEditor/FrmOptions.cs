@@ -1243,7 +1243,7 @@ namespace VSFBEditor
                 wr.WriteStartElement("NamespaceUris");
                 wr.WriteStartElement("Uri");
 
-                wr.WriteString("http://www.controlvendor.example/pslemodel/");
+                wr.WriteString("https://www.controlvendor.example/pslemodel/");
 
                 wr.WriteEndElement();
                 wr.WriteEndElement();
