@@ -26,6 +26,7 @@ namespace VSFBEditor
         // Called when a link is copied from the Palette to a Diagram, so that a new label can be created.
         protected override void OnLayerChanged(GoLayer oldlayer, GoLayer newlayer, GoObject mainobj)
         {
+            base.OnLayerChanged(oldlayer, newlayer, mainobj);
             // Only the first placement into a document layer clears the text. Later moves between
             // layers keep it.
             if (oldlayer == null && newlayer != null && newlayer.IsInDocument)
