@@ -439,8 +439,9 @@ namespace VSFBEditor
                         sc.encrypt_File(Doc.Location, pbsSecurityEditor.SecurityAPI.pbsGetKey());
                     }
                 }
+                return true;
             }
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -574,6 +575,7 @@ namespace VSFBEditor
                         gvold.Show();
                         gvold.Activate();
                         gvold.FBBackColor = pFBBackColor;
+                        EncryptIfSecured(filename);
                         return gvold;
                     }
                 }
@@ -586,6 +588,11 @@ namespace VSFBEditor
                             // SetDoc takes doc1 by ref and may replace it, which is why doc1 is
                             // checked for null afterwards.
                             GraphDoc.SetDoc(ref doc1, filename);
+                        }
+                        catch {
+                            stream.Close();
+                            EncryptIfSecured(filename);
+                            throw;
                         }
                         finally {
                             stream.Close();
@@ -623,9 +630,17 @@ namespace VSFBEditor
                         }
                     }
                 }
+                EncryptIfSecured(filename);
             }
 
             return null;
+        }
+
+        private static void EncryptIfSecured(string filename) {
+            if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable() && System.IO.File.Exists(filename)) {
+                softLogic_Security_Function.Security_Class sc = new softLogic_Security_Function.Security_Class();
+                sc.encrypt_File(filename, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+            }
         }
 
         // search all children windows to find all with a particular Document
