@@ -108,8 +108,8 @@ namespace VSFBEditor
         }
         /// <summary>
         /// Runs when the node first enters a document layer. A node with no number takes the next
-        /// one. A node that already has one, such as a loaded or pasted node, still advances the
-        /// counter, so numbers handed out later stay above it.
+        /// one. A node that already has one, such as a loaded or pasted node, raises the counter to
+        /// at least that number, so numbers handed out later stay above it.
         /// </summary>
         protected override void OnLayerChanged(GoLayer oldlayer, GoLayer newlayer, GoObject mainobj)
         {
@@ -122,8 +122,8 @@ namespace VSFBEditor
                     {
                         nd.ExeSeq = GetNextExeSeq();
                     }
-                    else
-                        GetNextExeSeq();
+                    else if (nd.ExeSeq > _MyExeSeq)
+                        _MyExeSeq = nd.ExeSeq;
                 }
             }
 
