@@ -117,6 +117,9 @@ namespace Tests
             view.Selection.Select(output);
             Call(replace, "BtnReplace_Click", null, EventArgs.Empty);
             Assert.Equal(("Drv1:B1.Start", "Pump2Run"), (input.BottomLabel.Text, output.BottomLabel.Text));
+            Field<TextBox>(replace, "txtFindWhat").Text = "";
+            Call(replace, "BtnReplace_Click", null, EventArgs.Empty);
+            Assert.Equal("Pump2Run", output.BottomLabel.Text);
         }
 
         [Fact]

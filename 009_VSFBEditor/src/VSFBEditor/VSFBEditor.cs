@@ -314,6 +314,8 @@ namespace VSFBEditor
     
     private void BtnReplace_Click(object sender, System.EventArgs e)
     {
+      if (string.IsNullOrEmpty(txtFindWhat.Text))
+        return;
       // "Selected Logic" is checked at start. With neither option checked, nothing happens.
       if (RAdioSelected.Checked) {
         foreach (Northwoods.Go.GoObject obj in View.Selection) {
