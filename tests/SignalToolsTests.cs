@@ -123,6 +123,53 @@ namespace Tests
         }
 
         [Fact]
+        public void DriverPickersLeaveEncryptedFilesEncryptedWhenReadingFails()
+        {
+            // A SecurityKey in the editor's options.xml turns encryption on; message boxes close as they open.
+            string options = Path.Combine(Application.StartupPath, "options.xml");
+            string saved = File.Exists(options) ? File.ReadAllText(options) : null;
+            var closer = new Timer { Interval = 20 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    f.Close();
+            };
+            string cfg = Path.Combine(dir, "Plant.cfg"), tags = Path.Combine(dir, "Drv1", "ModbusTags.xml");
+            var sc = new softLogic_Security_Function.Security_Class();
+            Func<Form[]> pickers = () => new Form[] { new FrmInputDrv { View = view, Object = input, MainPOUName = view.Doc.Location },
+                                                      new FrmOutputDrv { View = view, Object = output, MainPOUName = view.Doc.Location } };
+            try
+            {
+                File.WriteAllText(options, "<Options><Node><Name>SecurityKey</Name><Value>k</Value></Node></Options>");
+                closer.Start();
+                sc.encrypt_File(cfg, "k");
+                File.WriteAllText(tags, "<ModbusTags><Tag Name=");     // does not parse
+                sc.encrypt_File(tags, "k");
+                foreach (Form form in pickers())
+                {
+                    Call(form, form.GetType().Name + "_Load", form, EventArgs.Empty);
+                    Expand(form, "Drv1");
+                    Assert.DoesNotContain("<ModbusTags>", File.ReadAllText(tags));
+                }
+                File.WriteAllText(cfg, "<Options><Node><Name>Drivers</Name><Value><Drv name=\"Drv1\" /></Value></Node></Options>");
+                sc.encrypt_File(cfg, "k");                              // a driver without Enable
+                foreach (Form form in pickers())
+                {
+                    Call(form, form.GetType().Name + "_Load", form, EventArgs.Empty);
+                    Assert.DoesNotContain("<Drv ", File.ReadAllText(cfg));
+                }
+            }
+            finally
+            {
+                closer.Dispose();
+                if (saved == null)
+                    File.Delete(options);
+                else
+                    File.WriteAllText(options, saved);
+            }
+        }
+
+        [Fact]
         public void LinkAndInstanceListsShowWhatTheDiagramHolds()
         {
             var links = new FrmLinks { View = view };

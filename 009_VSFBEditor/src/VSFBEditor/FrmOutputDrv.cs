@@ -142,6 +142,8 @@ namespace VSFBEditor
             // form, so it is attached once.
             SignalTree.AfterExpand += new TreeViewEventHandler(GroupExpanded);
             
+            try
+            {
             // A missing configuration file leaves the tree empty and shows no message.
             if (File.Exists(_ParentGpPath))
             {
@@ -190,11 +192,18 @@ namespace VSFBEditor
                     }
                 }
             }
-
-            if (SecurityAPI.IsSecurityEnable())
+            }
+            catch
             {
-                Security_Class g_Security = new Security_Class();
-                g_Security.encrypt_File(_ParentGpPath, SecurityAPI.pbsGetKey());
+                MessageBox.Show("Error in Config File");
+            }
+            finally
+            {
+                if (SecurityAPI.IsSecurityEnable())
+                {
+                    Security_Class g_Security = new Security_Class();
+                    g_Security.encrypt_File(_ParentGpPath, SecurityAPI.pbsGetKey());
+                }
             }
         }
 
@@ -214,10 +223,10 @@ namespace VSFBEditor
             // collapsed and expanded again. If Type matches no case below, the node is left with
             // no children.
             oNode.Nodes.Clear();
+            string _DrvTagPath = "";
             try
             {
                 SelectedDriver = DrvName;
-                string _DrvTagPath = ""; 
                 // Only root driver nodes have children and can expand, so Tag is always the
                 // DrvTagStruct set in Load.
                 DrvTagStruct sTS = (DrvTagStruct)oNode.Tag;
@@ -1339,7 +1348,12 @@ namespace VSFBEditor
             {
                 // Any failure, whether a missing tag file, a missing attribute or unreadable XML,
                 // ends here with the same message. Tags added to the node before the failure stay
-                // in the tree.
+                // in the tree. A tag file decrypted for reading is encrypted again.
+                if (_DrvTagPath != "" && SecurityAPI.IsSecurityEnable())
+                {
+                    Security_Class g_Security = new Security_Class();
+                    g_Security.encrypt_File(_DrvTagPath, SecurityAPI.pbsGetKey());
+                }
                 MessageBox.Show("Error in Config File");
             }
         }
