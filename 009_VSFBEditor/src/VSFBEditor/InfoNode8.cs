@@ -113,6 +113,7 @@ namespace VSFBEditor
         /// </summary>
         protected override void OnLayerChanged(GoLayer oldlayer, GoLayer newlayer, GoObject mainobj)
         {
+            base.OnLayerChanged(oldlayer, newlayer, mainobj);
             if (oldlayer == null && newlayer != null && newlayer.IsInDocument)
             {
                 InfoNode8 nd = mainobj as InfoNode8;
