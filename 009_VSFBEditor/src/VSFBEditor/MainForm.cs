@@ -432,10 +432,16 @@ namespace VSFBEditor
                 softLogic_Security_Function.Security_Class sc = new softLogic_Security_Function.Security_Class();
                 if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                     sc.decrypt_File(loc, pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                using (FileStream fs = File.OpenRead(loc))
-                    doc.LoadFile(fs);
-                if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
-                    sc.encrypt_File(loc, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                try
+                {
+                    using (FileStream fs = File.OpenRead(loc))
+                        doc.LoadFile(fs);
+                }
+                finally
+                {
+                    if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
+                        sc.encrypt_File(loc, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                }
             }
             GraphDoc.SetDoc(ref doc, loc);
             if (!exists)
@@ -547,21 +553,27 @@ namespace VSFBEditor
             string key = pbsSecurityEditor.SecurityAPI.pbsGetKey();
             FrmNewDrivercs frm = new FrmNewDrivercs();
             frm.LogicFullName = ActiveWindow.Doc.Location;
-            if (File.Exists(cfg))
+            try
+            {
+                if (File.Exists(cfg))
+                {
+                    if (key != "")
+                        new softLogic_Security_Function.Security_Class().decrypt_File(cfg, key);
+                    ReadOptions opt = new ReadOptions();
+                    opt.ReadXml(cfg);
+                    frm.TargetType = opt.GetOption("TargetH");
+                    frm.DrvList = opt.GetDrvList();
+                }
+                int count = frm.DrvList.Count;
+                frm.ShowDialog(this);
+                if (frm.DrvList.Count != count)
+                    SaveDrvList(cfg, frm.DrvList);
+            }
+            finally
             {
                 if (key != "")
-                    new softLogic_Security_Function.Security_Class().decrypt_File(cfg, key);
-                ReadOptions opt = new ReadOptions();
-                opt.ReadXml(cfg);
-                frm.TargetType = opt.GetOption("TargetH");
-                frm.DrvList = opt.GetDrvList();
+                    new softLogic_Security_Function.Security_Class().encrypt_File(cfg, key);
             }
-            int count = frm.DrvList.Count;
-            frm.ShowDialog(this);
-            if (frm.DrvList.Count != count)
-                SaveDrvList(cfg, frm.DrvList);
-            if (key != "")
-                new softLogic_Security_Function.Security_Class().encrypt_File(cfg, key);
         }
 
         /// <summary>
