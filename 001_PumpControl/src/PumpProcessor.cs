@@ -1413,7 +1413,7 @@ namespace PumpControl
             // Elapsed milliseconds divided by 3,600,000,000 gives hours times one thousand. For
             // example, 1000 W held for 3,600,000 ms integrates to 1000 × 0.001 = 1 unit, which is
             // watt-hours divided by 1000 (kWh) when watt is in watts.
-            double deltaTime = ((double)(DateTime.Now-tmpDT).TotalMilliseconds) / 3600000000;
+            double deltaTime = (DateTime.Now-tmpDT).TotalMilliseconds / 3600000000;
             // Trapezoidal step: the mean of this cycle's and last cycle's power times the elapsed
             // interval. The first cycle without a file has wattOld 0 and a near-zero interval, so
             // it adds almost nothing.
@@ -1498,7 +1498,7 @@ namespace PumpControl
             }
             // Same scaling as PowMng: milliseconds / 3,600,000,000 turns watts × time into
             // thousandths of watt-hours per hour, i.e. kWh for watt input.
-            double deltaTime = ((double)(DateTime.Now-tmpDT).TotalMilliseconds) / 3600000000;
+            double deltaTime = (DateTime.Now-tmpDT).TotalMilliseconds / 3600000000;
             // Here power is a double, so fractional watts are kept in the trapezoid. Example: 1.5
             // kW then 2.5 kW over a 0.5 h gap adds (1500+2500)/2 × 0.0005 = 1.
             double integral = ((double)(watt + wattOld)) / 2 * deltaTime;

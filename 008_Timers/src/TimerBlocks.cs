@@ -35,7 +35,7 @@ namespace Timers
             int CurState = 0;
             bool Q = false;
             bool TrgIn = bool.Parse(Obji[3].ToString());
-            long Delay = (long)long.Parse(Obji[4].ToString());
+            long Delay = long.Parse(Obji[4].ToString());
             int Pass = 0;
           //Определение пути и имени временного файла 
             string Path= FilePath+@"\OnTimer_"+ClassName+"_"+InstanceName;
@@ -57,7 +57,7 @@ namespace Timers
                     // The state file stores times as Windows file time. ToFileTime converts local
                     // time to UTC and FromFileTime converts it back, so a stored time survives a
                     // change between local and UTC offsets.
-                    OldDT = DateTime.FromFileTime((long)long.Parse(item.Attributes["Value"].InnerText));
+                    OldDT = DateTime.FromFileTime(long.Parse(item.Attributes["Value"].InnerText));
                     break;
                case "CurState":
                     CurState = int.Parse(item.Attributes["Value"].InnerText);
@@ -153,7 +153,7 @@ namespace Timers
             int CurState = 0;
             bool Q = false;
             bool TrgIn = bool.Parse(Obji[3].ToString());
-            long Delay = (long)long.Parse(Obji[4].ToString());
+            long Delay = long.Parse(Obji[4].ToString());
             //Определение пути и имени временного файла 
             string Path= FilePath+@"\PulseGen_"+ClassName+"_"+InstanceName;
 
@@ -171,7 +171,7 @@ namespace Timers
                             OldTrg = bool.Parse(item.Attributes["Value"].InnerText);
                             break;
                         case "OldDT":
-                            OldDT = DateTime.FromFileTime((long)long.Parse(item.Attributes["Value"].InnerText));
+                            OldDT = DateTime.FromFileTime(long.Parse(item.Attributes["Value"].InnerText));
                             break;
                         case "CurState":
                             CurState = int.Parse(item.Attributes["Value"].InnerText);
@@ -242,7 +242,7 @@ namespace Timers
             int State = 0;
             bool TmpQ = false;
             bool TrgIn = bool.Parse(Obji[3].ToString());
-            long Delay = (long)long.Parse(Obji[4].ToString());
+            long Delay = long.Parse(Obji[4].ToString());
 
             //Определение пути и имени временного файла 
             string Path = FilePath + @"\OffTimer_" + ClassName + "_" + InstanceName;
@@ -261,7 +261,7 @@ namespace Timers
                             TrgOld = bool.Parse(item.Attributes["Value"].InnerText);
                             break;
                         case "TmpTime":
-                            TmpTime = DateTime.FromFileTime((long)long.Parse(item.Attributes["Value"].InnerText));
+                            TmpTime = DateTime.FromFileTime(long.Parse(item.Attributes["Value"].InnerText));
                             break;
                         case "ETime":
                             ETime = double.Parse(item.Attributes["Value"].InnerText);
@@ -357,8 +357,8 @@ namespace Timers
             DateTime TmpTime = DateTime.Now;
             bool TmpQ = false;
             bool TrgIn = bool.Parse(Obji[3].ToString());
-            long Delay1 = (long)long.Parse(Obji[4].ToString());
-            long Delay2 = (long)long.Parse(Obji[5].ToString());
+            long Delay1 = long.Parse(Obji[4].ToString());
+            long Delay2 = long.Parse(Obji[5].ToString());
 
             // Temp is used only in the high phase.
             TimeSpan Temp;
@@ -379,7 +379,7 @@ namespace Timers
                             TrgOld = bool.Parse(item.Attributes["Value"].InnerText);
                             break;
                         case "TmpTime":
-                            TmpTime = DateTime.FromFileTime((long)long.Parse(item.Attributes["Value"].InnerText));
+                            TmpTime = DateTime.FromFileTime(long.Parse(item.Attributes["Value"].InnerText));
                             break;
                         case "TmpQ":
                             TmpQ = bool.Parse(item.Attributes["Value"].InnerText);
@@ -457,10 +457,10 @@ namespace Timers
             bool TrgOld = false;
             DateTime TmpTime = DateTime.Now;
             bool TrgIn = bool.Parse(Obji[3].ToString());
-            long DealyTime = (long)long.Parse(Obji[4].ToString());
+            long DealyTime = long.Parse(Obji[4].ToString());
             // An Angle of 90 degrees gives a tangent of about 1.6e16, so the output grows almost
             // without bound.
-            double Angle = (double)double.Parse(Obji[5].ToString());
+            double Angle = double.Parse(Obji[5].ToString());
 
             double TmpQ = 0;
             //Определение пути и имени временного файла 
@@ -480,7 +480,7 @@ namespace Timers
                             TrgOld = bool.Parse(item.Attributes["Value"].InnerText);
                             break;
                         case "TmpTime":
-                            TmpTime = DateTime.FromFileTime((long)long.Parse(item.Attributes["Value"].InnerText));
+                            TmpTime = DateTime.FromFileTime(long.Parse(item.Attributes["Value"].InnerText));
                             break;
                         case "TmpQ":
                             TmpQ = double.Parse(item.Attributes["Value"].InnerText);
@@ -506,7 +506,7 @@ namespace Timers
                         TmpQ = 0;
                         TmpTime = DateTime.Now;
                     }
-                    else TmpQ = Math.Tan(2 * Math.PI * Angle / 360) * ((double)tmpTime / 1000);
+                    else TmpQ = Math.Tan(2 * Math.PI * Angle / 360) * (tmpTime / 1000);
                 }
                 else if (TrgOld && !TrgIn) //состояние покоя
                 {
@@ -550,8 +550,8 @@ namespace Timers
             bool TrgOld = false;
             DateTime TmpTime = DateTime.Now;
             bool TrgIn = bool.Parse(Obji[3].ToString());
-            long DealyTime = (long)long.Parse(Obji[4].ToString());
-            double Angle = (double)double.Parse(Obji[5].ToString());
+            long DealyTime = long.Parse(Obji[4].ToString());
+            double Angle = double.Parse(Obji[5].ToString());
             int State = 0;
             double TmpQ = 0;
             //Определение пути и имени временного файла 
@@ -571,7 +571,7 @@ namespace Timers
                             TrgOld = bool.Parse(item.Attributes["Value"].InnerText);
                             break;
                         case "TmpTime":
-                            TmpTime = DateTime.FromFileTime((long)long.Parse(item.Attributes["Value"].InnerText));
+                            TmpTime = DateTime.FromFileTime(long.Parse(item.Attributes["Value"].InnerText));
                             break;
                         case "TmpQ":
                             TmpQ = double.Parse(item.Attributes["Value"].InnerText);
@@ -605,14 +605,14 @@ namespace Timers
                     }
                     else
                     {
-                        if (State == 0) TmpQ = Math.Tan(2 * Math.PI * Angle / 360) * ((double)tmpTime / 1000);
+                        if (State == 0) TmpQ = Math.Tan(2 * Math.PI * Angle / 360) * (tmpTime / 1000);
                         else
                         {
                             // The falling leg starts from the peak, slope × DealyTime, and
                             // subtracts slope × elapsed time. It reaches 0 when the elapsed time
                             // equals DealyTime.
                             TmpQ = Math.Tan(2 * Math.PI * Angle / 360) * ((double)DealyTime / 1000);
-                            TmpQ -= Math.Tan(2 * Math.PI * Angle / 360) * ((double)(DateTime.Now - TmpTime).TotalMilliseconds / 1000);
+                            TmpQ -= Math.Tan(2 * Math.PI * Angle / 360) * ((DateTime.Now - TmpTime).TotalMilliseconds / 1000);
                         }
                     }
                 }
@@ -679,7 +679,7 @@ namespace Timers
                             TrgOld = bool.Parse(item.Attributes["Value"].InnerText);
                             break;
                         case "TmpTime":
-                            TmpTime = DateTime.FromFileTime((long)long.Parse(item.Attributes["Value"].InnerText));
+                            TmpTime = DateTime.FromFileTime(long.Parse(item.Attributes["Value"].InnerText));
                             break;
                         case "TmpQ":
                             TmpQ = double.Parse(item.Attributes["Value"].InnerText);
@@ -703,7 +703,7 @@ namespace Timers
                     // The output is sampled only once per call. A cycle time near or above 1/Fs
                     // seconds aliases the waveform. For example, with Fs 2 and a 500 ms cycle, the
                     // output is sin of a multiple of π, which is always 0.
-                    TmpQ = Math.Sin(Fs * Math.PI * (double)(tmpTime / 1000));
+                    TmpQ = Math.Sin(Fs * Math.PI * (tmpTime / 1000));
                 }
                 else if (TrgOld && !TrgIn) //состояние покоя
                 {
