@@ -299,7 +299,7 @@ namespace VSFBEditor
         }
         #endregion
         #region readDatetTime
-        private void uiButton1_Click(object sender, EventArgs e)
+        private void BtnReadTime_Click(object sender, EventArgs e)
         {
             try
             {

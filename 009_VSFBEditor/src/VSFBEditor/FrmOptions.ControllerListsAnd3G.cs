@@ -207,7 +207,7 @@ namespace VSFBEditor
         /// Writes the controller's system time to its hardware clock with "hwclock -w". The clock
         /// is kept in whatever time scale the system uses.
         /// </summary>
-        private void uiButton1_Click_1(object sender, EventArgs e)
+        private void BtnHwclockW_Click(object sender, EventArgs e)
         {
             try
             {
@@ -277,7 +277,7 @@ namespace VSFBEditor
         /// <summary>
         /// Same as the plain RTC write, but "--utc" makes hwclock store the time as UTC.
         /// </summary>
-        private void uiButton3_Click(object sender, EventArgs e)
+        private void BtnHwclockWUtc_Click(object sender, EventArgs e)
         {
             try
             {

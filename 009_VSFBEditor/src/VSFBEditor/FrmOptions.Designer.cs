@@ -106,8 +106,8 @@ namespace VSFBEditor
         private System.Windows.Forms.Button lsusbv2;
         private System.Windows.Forms.Button btnuptime;
         private System.Windows.Forms.Button btndevices;
-        private Janus.Windows.EditControls.UIButton uiButton5;
-        private Janus.Windows.EditControls.UIButton uiButton6;
+        private Janus.Windows.EditControls.UIButton BtnIfconfig;
+        private Janus.Windows.EditControls.UIButton BtnDate;
         private System.Windows.Forms.Button btnhwclock;
         private QWhale.Editor.SyntaxEdit syntaxEdit2;
         private System.Windows.Forms.Button btnReset;
@@ -121,14 +121,14 @@ namespace VSFBEditor
         private System.Windows.Forms.Button BtnTransferKernel;
         private System.Windows.Forms.Label lblControllerDT;
         private System.Windows.Forms.TextBox txtControllerDT;
-        private Janus.Windows.EditControls.UIButton uiButton1;
+        private Janus.Windows.EditControls.UIButton BtnReadTime;
         private System.Windows.Forms.Label lblNTPServer;
         private System.Windows.Forms.TextBox txtNTPServer;
         private System.Windows.Forms.Button BtnSetTime;
         private System.Windows.Forms.Button BtnSetTimeWithPC;
-        private Janus.Windows.EditControls.UIButton uiButton4;
-        private Janus.Windows.EditControls.UIButton uiButton7;
-        private Janus.Windows.EditControls.UIButton uiButton3;
+        private Janus.Windows.EditControls.UIButton BtnSetPCUtcTime;
+        private Janus.Windows.EditControls.UIButton BtnHwclockW;
+        private Janus.Windows.EditControls.UIButton BtnHwclockWUtc;
         private System.Windows.Forms.Label lblTimeZone;
         private System.Windows.Forms.ComboBox ComboTimeZone;
         private System.Windows.Forms.Button BtnTimeZone;
@@ -255,8 +255,8 @@ namespace VSFBEditor
             this.lsusbv2 = new System.Windows.Forms.Button();
             this.btnuptime = new System.Windows.Forms.Button();
             this.btndevices = new System.Windows.Forms.Button();
-            this.uiButton5 = new Janus.Windows.EditControls.UIButton();
-            this.uiButton6 = new Janus.Windows.EditControls.UIButton();
+            this.BtnIfconfig = new Janus.Windows.EditControls.UIButton();
+            this.BtnDate = new Janus.Windows.EditControls.UIButton();
             this.btnhwclock = new System.Windows.Forms.Button();
             this.syntaxEdit2 = new QWhale.Editor.SyntaxEdit();
             this.btnReset = new System.Windows.Forms.Button();
@@ -270,14 +270,14 @@ namespace VSFBEditor
             this.BtnTransferKernel = new System.Windows.Forms.Button();
             this.lblControllerDT = new System.Windows.Forms.Label();
             this.txtControllerDT = new System.Windows.Forms.TextBox();
-            this.uiButton1 = new Janus.Windows.EditControls.UIButton();
+            this.BtnReadTime = new Janus.Windows.EditControls.UIButton();
             this.lblNTPServer = new System.Windows.Forms.Label();
             this.txtNTPServer = new System.Windows.Forms.TextBox();
             this.BtnSetTime = new System.Windows.Forms.Button();
             this.BtnSetTimeWithPC = new System.Windows.Forms.Button();
-            this.uiButton4 = new Janus.Windows.EditControls.UIButton();
-            this.uiButton7 = new Janus.Windows.EditControls.UIButton();
-            this.uiButton3 = new Janus.Windows.EditControls.UIButton();
+            this.BtnSetPCUtcTime = new Janus.Windows.EditControls.UIButton();
+            this.BtnHwclockW = new Janus.Windows.EditControls.UIButton();
+            this.BtnHwclockWUtc = new Janus.Windows.EditControls.UIButton();
             this.lblTimeZone = new System.Windows.Forms.Label();
             this.ComboTimeZone = new System.Windows.Forms.ComboBox();
             this.BtnTimeZone = new System.Windows.Forms.Button();
@@ -742,8 +742,8 @@ namespace VSFBEditor
             this.lsusbv2,
             this.btnuptime,
             this.btndevices,
-            this.uiButton5,
-            this.uiButton6,
+            this.BtnIfconfig,
+            this.BtnDate,
             this.btnhwclock,
             this.syntaxEdit2,
             this.btnReset,
@@ -793,14 +793,14 @@ namespace VSFBEditor
             this.btndevices.AutoSize = true;
             this.btndevices.Text = "Devices";
             this.btndevices.Click += new System.EventHandler(this.btndevices_Click);
-            this.uiButton5.Name = "uiButton5";
-            this.uiButton5.AutoSize = true;
-            this.uiButton5.Text = "ifconfig";
-            this.uiButton5.Click += new System.EventHandler(this.uiButton5_Click);
-            this.uiButton6.Name = "uiButton6";
-            this.uiButton6.AutoSize = true;
-            this.uiButton6.Text = "date";
-            this.uiButton6.Click += new System.EventHandler(this.uiButton6_Click);
+            this.BtnIfconfig.Name = "BtnIfconfig";
+            this.BtnIfconfig.AutoSize = true;
+            this.BtnIfconfig.Text = "ifconfig";
+            this.BtnIfconfig.Click += new System.EventHandler(this.BtnIfconfig_Click);
+            this.BtnDate.Name = "BtnDate";
+            this.BtnDate.AutoSize = true;
+            this.BtnDate.Text = "date";
+            this.BtnDate.Click += new System.EventHandler(this.BtnDate_Click);
             this.btnhwclock.Name = "btnhwclock";
             this.btnhwclock.AutoSize = true;
             this.btnhwclock.Text = "hwclock";
@@ -853,24 +853,24 @@ namespace VSFBEditor
             this.flowTime.Controls.AddRange(new System.Windows.Forms.Control[] {
             this.lblControllerDT,
             this.txtControllerDT,
-            this.uiButton1,
+            this.BtnReadTime,
             this.lblNTPServer,
             this.txtNTPServer,
             this.BtnSetTime,
             this.BtnSetTimeWithPC,
-            this.uiButton4,
-            this.uiButton7,
-            this.uiButton3,
+            this.BtnSetPCUtcTime,
+            this.BtnHwclockW,
+            this.BtnHwclockWUtc,
             this.lblTimeZone,
             this.ComboTimeZone,
             this.BtnTimeZone});
             this.flowTime.AutoScroll = true;
             this.flowTime.Dock = System.Windows.Forms.DockStyle.Fill;
             this.flowTime.Name = "flowTime";
-            this.flowTime.SetFlowBreak(this.uiButton1, true);
+            this.flowTime.SetFlowBreak(this.BtnReadTime, true);
             this.flowTime.SetFlowBreak(this.BtnSetTime, true);
-            this.flowTime.SetFlowBreak(this.uiButton4, true);
-            this.flowTime.SetFlowBreak(this.uiButton3, true);
+            this.flowTime.SetFlowBreak(this.BtnSetPCUtcTime, true);
+            this.flowTime.SetFlowBreak(this.BtnHwclockWUtc, true);
             this.flowTime.SetFlowBreak(this.BtnTimeZone, true);
             this.lblControllerDT.Name = "lblControllerDT";
             this.lblControllerDT.Size = new System.Drawing.Size(120, 23);
@@ -878,10 +878,10 @@ namespace VSFBEditor
             this.lblControllerDT.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.txtControllerDT.Name = "txtControllerDT";
             this.txtControllerDT.Size = new System.Drawing.Size(200, 20);
-            this.uiButton1.Name = "uiButton1";
-            this.uiButton1.AutoSize = true;
-            this.uiButton1.Text = "Read Time";
-            this.uiButton1.Click += new System.EventHandler(this.uiButton1_Click);
+            this.BtnReadTime.Name = "BtnReadTime";
+            this.BtnReadTime.AutoSize = true;
+            this.BtnReadTime.Text = "Read Time";
+            this.BtnReadTime.Click += new System.EventHandler(this.BtnReadTime_Click);
             this.lblNTPServer.Name = "lblNTPServer";
             this.lblNTPServer.Size = new System.Drawing.Size(120, 23);
             this.lblNTPServer.Text = "NTP Server";
@@ -896,18 +896,18 @@ namespace VSFBEditor
             this.BtnSetTimeWithPC.AutoSize = true;
             this.BtnSetTimeWithPC.Text = "Set PC Local Time";
             this.BtnSetTimeWithPC.Click += new System.EventHandler(this.BtnSetTimeWithPC_Click);
-            this.uiButton4.Name = "uiButton4";
-            this.uiButton4.AutoSize = true;
-            this.uiButton4.Text = "Set PC UTC Time";
-            this.uiButton4.Click += new System.EventHandler(this.uiButton4_Click);
-            this.uiButton7.Name = "uiButton7";
-            this.uiButton7.AutoSize = true;
-            this.uiButton7.Text = "hwclock -w";
-            this.uiButton7.Click += new System.EventHandler(this.uiButton1_Click_1);
-            this.uiButton3.Name = "uiButton3";
-            this.uiButton3.AutoSize = true;
-            this.uiButton3.Text = "hwclock -w --utc";
-            this.uiButton3.Click += new System.EventHandler(this.uiButton3_Click);
+            this.BtnSetPCUtcTime.Name = "BtnSetPCUtcTime";
+            this.BtnSetPCUtcTime.AutoSize = true;
+            this.BtnSetPCUtcTime.Text = "Set PC UTC Time";
+            this.BtnSetPCUtcTime.Click += new System.EventHandler(this.BtnSetPCUtcTime_Click);
+            this.BtnHwclockW.Name = "BtnHwclockW";
+            this.BtnHwclockW.AutoSize = true;
+            this.BtnHwclockW.Text = "hwclock -w";
+            this.BtnHwclockW.Click += new System.EventHandler(this.BtnHwclockW_Click);
+            this.BtnHwclockWUtc.Name = "BtnHwclockWUtc";
+            this.BtnHwclockWUtc.AutoSize = true;
+            this.BtnHwclockWUtc.Text = "hwclock -w --utc";
+            this.BtnHwclockWUtc.Click += new System.EventHandler(this.BtnHwclockWUtc_Click);
             this.lblTimeZone.Name = "lblTimeZone";
             this.lblTimeZone.Size = new System.Drawing.Size(120, 23);
             this.lblTimeZone.Text = "Time Zone";

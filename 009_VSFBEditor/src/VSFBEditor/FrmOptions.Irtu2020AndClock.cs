@@ -367,7 +367,7 @@ namespace VSFBEditor
             }
         }
 
-        private void uiButton4_Click(object sender, EventArgs e)
+        private void BtnSetPCUtcTime_Click(object sender, EventArgs e)
         {
             try
             {

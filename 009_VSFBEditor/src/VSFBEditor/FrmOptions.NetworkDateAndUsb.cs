@@ -8,7 +8,7 @@ namespace VSFBEditor
 {
     public partial class FrmOptions : Form
     {
-        private void uiButton5_Click(object sender, EventArgs e)
+        private void BtnIfconfig_Click(object sender, EventArgs e)
         {
             if (!_UseSFTP)
             {
@@ -85,7 +85,7 @@ namespace VSFBEditor
             }
         }
 
-        private void uiButton6_Click(object sender, EventArgs e)
+        private void BtnDate_Click(object sender, EventArgs e)
         {
             if (!_UseSFTP)
             {
