@@ -1646,7 +1646,7 @@ namespace VSFBEditor
                 // Any failure while expanding is reported in a message box, including a missing
                 // file, malformed XML, a missing attribute or a View that was never set. Children
                 // added before the failure stay in the tree.
-                if (tmpFileName != "" && System.IO.File.Exists(tmpFileName) && pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
+                if (tmpFileName != "" && pbsSecurityEditor.SecurityAPI.IsSecurityEnable())
                 {
                     Security_Class ss = new Security_Class();
                     ss.encrypt_File(tmpFileName, pbsSecurityEditor.SecurityAPI.pbsGetKey());

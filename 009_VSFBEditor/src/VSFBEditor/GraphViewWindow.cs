@@ -622,10 +622,7 @@ namespace VSFBEditor
                                 o.DoMove(gv.View, o.Location, newpos);
                             }
 
-                            if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable()) {
-                                softLogic_Security_Function.Security_Class sc = new softLogic_Security_Function.Security_Class();
-                                sc.encrypt_File(filename, pbsSecurityEditor.SecurityAPI.pbsGetKey());
-                            }
+                            EncryptIfSecured(filename);
                             return gv;
                         }
                     }
@@ -637,7 +634,7 @@ namespace VSFBEditor
         }
 
         private static void EncryptIfSecured(string filename) {
-            if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable() && System.IO.File.Exists(filename)) {
+            if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable()) {
                 softLogic_Security_Function.Security_Class sc = new softLogic_Security_Function.Security_Class();
                 sc.encrypt_File(filename, pbsSecurityEditor.SecurityAPI.pbsGetKey());
             }
