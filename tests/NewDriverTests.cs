@@ -18,13 +18,7 @@ namespace Tests
         // as Load does (Load reads options.xml beside the test host); message boxes close as they open.
         static FrmNewDrivercs Form(string project, string cfg)
         {
-            var closer = new Timer { Interval = 20 };
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    f.Close();
-            };
-            closer.Start();
+            var closer = MessageBoxCloser();
             var frm = new FrmNewDrivercs { LogicFullName = project };
             frm.Disposed += (s, e) => closer.Dispose();
             if (File.Exists(cfg))
@@ -36,6 +30,19 @@ namespace Tests
             }
             typeof(FrmNewDrivercs).GetMethod("OtherFiledDriver", Private).Invoke(frm, null);
             return frm;
+        }
+
+        /// <summary>A started timer that closes message boxes as they open.</summary>
+        internal static Timer MessageBoxCloser()
+        {
+            var closer = new Timer { Interval = 20 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    f.Close();
+            };
+            closer.Start();
+            return closer;
         }
 
         static void Make(FrmNewDrivercs frm, string type, string name)

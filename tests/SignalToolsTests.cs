@@ -128,20 +128,14 @@ namespace Tests
             // A SecurityKey in the editor's options.xml turns encryption on; message boxes close as they open.
             string options = Path.Combine(Application.StartupPath, "options.xml");
             string saved = File.Exists(options) ? File.ReadAllText(options) : null;
-            var closer = new Timer { Interval = 20 };
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    f.Close();
-            };
             string cfg = Path.Combine(dir, "Plant.cfg"), tags = Path.Combine(dir, "Drv1", "ModbusTags.xml");
             var sc = new softLogic_Security_Function.Security_Class();
             Func<Form[]> pickers = () => new Form[] { new FrmInputDrv { View = view, Object = input, MainPOUName = view.Doc.Location },
                                                       new FrmOutputDrv { View = view, Object = output, MainPOUName = view.Doc.Location } };
+            var closer = NewDriverTests.MessageBoxCloser();
             try
             {
                 File.WriteAllText(options, "<Options><Node><Name>SecurityKey</Name><Value>k</Value></Node></Options>");
-                closer.Start();
                 sc.encrypt_File(cfg, "k");
                 File.WriteAllText(tags, "<ModbusTags><Tag Name=");     // does not parse
                 sc.encrypt_File(tags, "k");
