@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Tests
@@ -236,6 +237,16 @@ namespace Tests
                 object first = now.Hour != 0 && now.Minute != 0 ? 42f : 0f;
                 Assert.Equal(new object[] { first }, P(h, "Avrage", "true", "42"));
                 Assert.Equal(new object[] { first }, P(h, "Avrage", "true", "99"));
+            }
+            using (var h = new BlockHost())
+            {
+                // 59 samples of 10 stored in the stored hour (the clock came back to it): the 60th fills the buffer.
+                DateTime now = DateTime.Now;
+                new XElement("StaticData", new[] { ("OldHour", now.Hour), ("OldTimeunit", (now.Minute + 30) % 60), ("TmpCurBufferIndex", 59) }
+                    .Concat(Enumerable.Range(0, 59).Select(i => ("TmpSignalBuffer" + i, 10)))
+                    .Select(t => new XElement("Tag", new XAttribute("Name", t.Item1), new XAttribute("Value", t.Item2))))
+                    .Save(Path.Combine(h.State, "Avrage_T1_I1"));
+                Assert.Equal(new object[] { 11f }, P(h, "Avrage", "true", "70"));
             }
         }
 

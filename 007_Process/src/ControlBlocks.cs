@@ -2582,16 +2582,17 @@ namespace Process
                 {
                     // One sample is stored per new clock minute, and the index advances after the
                     // store. Over a normal hour this fills slots 0 to 59. The array holds exactly
-                    // 60 values, so the hour change must reset the index before a 61st minute is
-                    // stored.
+                    // 60 values, so the average below is also taken, and the index reset, once
+                    // all 60 are filled.
                     TmpSignalBuffe[TmpCurBufferIndex++] = TmpSignalIn;
                 }
                 OldTimeunit = DateTime.Now.Minute;
-                // The hourly average is taken only when the clock hour differs from the stored
-                // hour and at least one sample exists. The index check prevents dividing by zero.
+                // The hourly average is taken when the clock hour differs from the stored hour, or
+                // when the buffer is full because the clock came back to the stored hour, and at
+                // least one sample exists. The index check prevents dividing by zero.
                 // If the block is first enabled at minute 30, the first average covers about 30
                 // samples, not 60.
-                if ((DateTime.Now.Hour != OldHour) && (TmpCurBufferIndex != 0))
+                if (((DateTime.Now.Hour != OldHour) || (TmpCurBufferIndex == 60)) && (TmpCurBufferIndex != 0))
                 { 
                     float Tmp = 0;
                     for (int i = 0; i < TmpCurBufferIndex; i++)
