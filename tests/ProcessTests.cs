@@ -139,6 +139,10 @@ namespace Tests
         static List<object> Drive1V2(BlockHost h, string startStop, string run)
             => P(h, "Drive1V2", "true", "true", "true", startStop, "false", "false", run, "false", "10");
 
+        // Drive2: enable, auto, man, AStart1, AStart2, HStart1, HStart2, IStart1, IStart2, local stop, run 1, run 2, reset, delay.
+        static List<object> Drive2Start2(BlockHost h, string run2)
+            => P(h, "Drive2", "true", "true", "true", "false", "true", "false", "false", "false", "false", "false", "false", run2, "false", "10");
+
         [Fact]
         public void Drives()
         {
@@ -169,6 +173,17 @@ namespace Tests
                 Assert.Equal(new object[] { true, false, false, false, 10 }, Drive1V2(h, "false", "true"));
                 Thread.Sleep(20);
                 Assert.Equal(new object[] { true, false, false, true, 15 }, Drive1V2(h, "false", "true"));
+            }
+            using (var h = new BlockHost())
+            {
+                // Drive2, output 2: its run feedback confirms the start; without it the alarm latches and output 2 drops.
+                Assert.Equal(new object[] { false, true, false, false, 0 }, Drive2Start2(h, "true"));
+            }
+            using (var h = new BlockHost())
+            {
+                Assert.Equal(new object[] { false, true, false, false, 10 }, Drive2Start2(h, "false"));
+                Thread.Sleep(20);
+                Assert.Equal(new object[] { false, false, false, true, 15 }, Drive2Start2(h, "false"));
             }
         }
 

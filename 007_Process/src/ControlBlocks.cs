@@ -1844,12 +1844,12 @@ namespace Process
                         TmpStopAlm = false;
                         break;
                     // In this block, state 10 is the start confirmation for output 2. It succeeds
-                    // when TmpRun2 is false. When TmpRun2 is true after the delay, the stop alarm
-                    // latches and output 2 drops.
+                    // when TmpRun2 is true. When TmpRun2 is still false after the delay, the stop
+                    // alarm latches and output 2 drops.
                     case 10:
                         if ((DateTime.Now - TmpTime).TotalMilliseconds > TmpDelay)
                         {
-                            if (!TmpRun2)
+                            if (TmpRun2)
                             {
                                 TmpState = 0;
                                 TmpStartAlm = false;
@@ -1865,7 +1865,7 @@ namespace Process
                         }
                         else
                         {
-                            if (!TmpRun2)
+                            if (TmpRun2)
                             {
                                 TmpState = 0;
                                 TmpStartAlm = false;
