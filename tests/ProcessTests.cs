@@ -230,10 +230,18 @@ namespace Tests
             }
             using (var h = new BlockHost())
             {
-                // Type 2: the second rising edge reaches the count of 2.
+                // Type 2 with a window of 0 s: each call is a window of its own, and one edge a window stays below 2.
                 Assert.Equal(new object[] { false }, DWatch(h, "true", "2", "false"));
                 Assert.Equal(new object[] { false }, DWatch(h, "false", "2", "false"));
-                Assert.Equal(new object[] { true }, DWatch(h, "true", "2", "false"));
+                Assert.Equal(new object[] { false }, DWatch(h, "true", "2", "false"));
+            }
+            using (var h = new BlockHost())
+            {
+                // A window of 1 s: the second rising edge in it reaches the count of 2 when the window ends.
+                foreach (var input in new[] { "true", "false", "true" })
+                    Assert.Equal(new object[] { false }, P(h, "DWatch", "true", input, "2", "1", "2", "false"));
+                Thread.Sleep(1000);
+                Assert.Equal(new object[] { true }, P(h, "DWatch", "true", "true", "2", "1", "2", "false"));
             }
         }
 

@@ -2237,9 +2237,8 @@ namespace Process
                             {
                                 CyclicCounter += 1;
                             }
-                            // When the window ends below the count limit, only the timer restarts.
-                            // CyclicCounter is not cleared here or on reset, so edges keep adding
-                            // up across windows.
+                            // When the window ends below the count limit, the timer restarts and
+                            // the count starts again from zero, as it does on reset.
                             if ((DateTime.Now - TmpTime).TotalSeconds >= PT)
                             {
                                 if (CyclicCounter >= CyclicNum)
@@ -2250,6 +2249,7 @@ namespace Process
                                 else
                                 {
                                     TmpTime = DateTime.Now;
+                                    CyclicCounter = 0;
                                 }
                             }
                         }
@@ -2264,6 +2264,7 @@ namespace Process
                     AlmQ = false;
                     State = 0;
                     TmpTime = DateTime.Now;
+                    CyclicCounter = 0;
                 }
             }
             // The previous input is updated even while the block is disabled. No edge is seen for
