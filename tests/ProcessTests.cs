@@ -66,6 +66,14 @@ namespace Tests
                 Assert.Equal(new object[] { true }, DAlarm(h, "false", "20", "false"));
                 Assert.Equal(new object[] { false }, DAlarm(h, "false", "20", "true"));
             }
+            using (var h = new BlockHost())
+            {
+                // Disabled while timing, DAlarm raises nothing; enabled again, its delay starts over.
+                Assert.Equal(new object[] { false }, DAlarm(h, "true", "20", "false"));
+                Thread.Sleep(30);
+                Assert.Equal(new object[] { false }, P(h, "DAlarm", "false", "true", "20", "false"));
+                Assert.Equal(new object[] { false }, DAlarm(h, "true", "20", "false"));
+            }
         }
 
         [Fact]

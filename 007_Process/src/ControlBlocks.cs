@@ -452,6 +452,7 @@ namespace Process
             else
             {
                 TmpAlarm = false;
+                tmpState = 0;
             }
             //State = 100
             switch (tmpState)
