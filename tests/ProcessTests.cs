@@ -100,9 +100,9 @@ namespace Tests
                 P(h, "Integral", "true", "100", "0");
                 P(h, "Derivative", "true", "10");
                 Thread.Sleep(20);
-                // 100 x dt with dt >= 0.02 s; the derivative is old minus new: (10 - 12) / dt.
+                // 100 x dt with dt >= 0.02 s; the derivative is new minus old: (12 - 10) / dt.
                 Assert.InRange((double)P(h, "Integral", "true", "100", "0")[0], 2.0, 500.0);
-                Assert.InRange((double)P(h, "Derivative", "true", "12")[0], -100.0, -0.1);
+                Assert.InRange((double)P(h, "Derivative", "true", "12")[0], 0.1, 100.0);
                 Assert.Equal(new object[] { 0.0 }, P(h, "Integral", "false", "100", "0"));
             }
         }

@@ -789,9 +789,9 @@ namespace Process
             if (TmpFbEn)
             {
                 double Tmp2 = (DateTime.Now - TmpTimeOld).TotalMilliseconds / 1000;
-                // The difference is old minus new, so a rising input gives a negative output. For
-                // example, going from 10 to 14 over 2 s gives (10 - 14) / 2 = -2.
-                double Tmp1 = Tmp_In_Old - Tmp_In;
+                // The difference is new minus old, so a rising input gives a positive output. For
+                // example, going from 10 to 14 over 2 s gives (14 - 10) / 2 = 2.
+                double Tmp1 = Tmp_In - Tmp_In_Old;
                 // If two calls happen within the same clock tick, dt is 0. The result is then
                 // infinity, or NaN when the input has not changed.
                 Tmp_Out = Tmp1 / Tmp2;
