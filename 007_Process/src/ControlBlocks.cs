@@ -593,10 +593,14 @@ namespace Process
                 // d(error)/dt. Kd is applied to that value as it stands.
                 double Tmp1 = Tmp_ErrorOld - Tmp_E;
                 // dt is measured in seconds from the last saved call time. If two calls fall
-                // within the same clock tick, dt is 0 and the derivative term divides by zero,
-                // giving infinity or NaN.
+                // within the same clock tick, as the first call with no state file can, dt is 0
+                // and the derivative term is taken as 0 instead of dividing by zero.
                 double Tmp2 = (DateTime.Now - TmpTimeOld).TotalMilliseconds / 1000;
-                double Tmp3 = Tmp1 / Tmp2;
+                double Tmp3 = 0;
+                if (Tmp2 != 0)
+                {
+                    Tmp3 = Tmp1 / Tmp2;
+                }
                 // The integral uses the trapezoid rule. For example, an old error of 2, a new
                 // error of 4 and dt = 0.5 s add (2 + 4) / 2 × 0.5 = 1.5.
                 double Tmp4 = (Tmp_ErrorOld + Tmp_E) / 2 * Tmp2 + TmpIntegralOld;
@@ -792,9 +796,12 @@ namespace Process
                 // The difference is new minus old, so a rising input gives a positive output. For
                 // example, going from 10 to 14 over 2 s gives (14 - 10) / 2 = 2.
                 double Tmp1 = Tmp_In - Tmp_In_Old;
-                // If two calls happen within the same clock tick, dt is 0. The result is then
-                // infinity, or NaN when the input has not changed.
-                Tmp_Out = Tmp1 / Tmp2;
+                // If two calls happen within the same clock tick, as the first call with no state
+                // file can, dt is 0 and the output is 0 instead of infinity or NaN.
+                if (Tmp2 != 0)
+                {
+                    Tmp_Out = Tmp1 / Tmp2;
+                }
             }
             else
             {
