@@ -1947,7 +1947,7 @@ namespace VSFBEditor
                                     // APAX targets and unlisted targets get a placeholder options
                                     // element holding only dummy1 and dummy2.
                                     if (ComboTargetH.Text != "AMS-IDL2000" && ComboTargetH.Text != "AMS-MDL1000" && ComboTargetH.Text != "AMS-R4000-RTU" &&
-                                        ComboTargetH.Text != "MRT" && ComboTargetH.Text != "MRTR")
+                                        ComboTargetH.Text != "MRT" && ComboTargetH.Text != "CRM455" && ComboTargetH.Text != "MRTR")
                                     {
                                         textWritingApps.WriteStartElement("options");
                                         // Drvpath is set here but then set again below before use.
