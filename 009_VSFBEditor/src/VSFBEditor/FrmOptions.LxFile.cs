@@ -12,8 +12,8 @@ namespace VSFBEditor
         {
             // FileMode.Create replaces any existing .lx file for this view, so a save always
             // starts from an empty file.
-            XmlTextWriter textWritingApps = new XmlTextWriter(
-                new FileStream(utility.GetFileName(_ViewName) + ".lx", FileMode.Create), null);
+            LxWriter textWritingApps = new LxWriter(
+                new FileStream(utility.GetFileName(_ViewName) + ".lx", FileMode.Create));
             // The indentation affects only the layout of the file. Readers of the XML ignore it.
             textWritingApps.Formatting = Formatting.Indented;
             textWritingApps.Indentation = 5;
@@ -57,11 +57,11 @@ namespace VSFBEditor
             {
                 // Each driver is handled inside its own try block. A failure in one driver shows a
                 // message box naming that driver, and the loop then goes on to the next driver.
+                string Drvpath = "";
                 try
                 {
                     if (DrvTemp.Enable)
                     {
-                        string Drvpath = "";
                         string DrvType = DrvTemp.Type;
 
                         switch (DrvType)
@@ -2530,6 +2530,26 @@ namespace VSFBEditor
                 }
                 catch (Exception ex)
                 {
+                    // The elements the failed section left open are closed, so the next driver's
+                    // section stands beside this one and not inside it.
+                    while (textWritingApps.Depth > 1)
+                    {
+                        textWritingApps.WriteEndElement();
+                    }
+                    // The driver's files that the section decrypted (options.xml and its tag,
+                    // device and block files) are encrypted again, as the section does when it
+                    // succeeds.
+                    if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable() && Directory.Exists(Drvpath))
+                    {
+                        var pbstempsecurity = new softLogic_Security_Function.Security_Class();
+                        foreach (string DrvFiles in new string[] { "options.xml", "*Tags.xml", "*Devices.xml", "*Blocks.xml", "Local_IO.xml" })
+                        {
+                            foreach (string DrvFile in Directory.GetFiles(Drvpath, DrvFiles))
+                            {
+                                pbstempsecurity.encrypt_File(DrvFile, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                            }
+                        }
+                    }
                     // The driver name comes first so the user can tell which driver's files failed
                     // to load or convert.
                     MessageBox.Show(DrvTemp.Name + "   " + ex.Message);
@@ -2546,6 +2566,31 @@ namespace VSFBEditor
             // The beep is the only sign to the user that the save has finished.
             Console.Beep();
 
+        }
+
+        /// <summary>
+        /// The .lx writer, counting the elements it holds open so that a driver section that fails
+        /// part way can be closed.
+        /// </summary>
+        private class LxWriter : XmlTextWriter
+        {
+            public int Depth;
+
+            public LxWriter(Stream w) : base(w, null)
+            {
+            }
+
+            public override void WriteStartElement(string prefix, string localName, string ns)
+            {
+                base.WriteStartElement(prefix, localName, ns);
+                Depth++;
+            }
+
+            public override void WriteEndElement()
+            {
+                base.WriteEndElement();
+                Depth--;
+            }
         }
     }
 }
