@@ -32,17 +32,39 @@ namespace Tests
             return frm;
         }
 
-        /// <summary>A started timer that closes message boxes as they open.</summary>
-        internal static Timer MessageBoxCloser()
+        /// <summary>A started timer that closes message boxes as they open, calling closed for each.</summary>
+        internal static Timer MessageBoxCloser(Action closed = null)
         {
             var closer = new Timer { Interval = 20 };
             closer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
                     f.Close();
+                    closed?.Invoke();
+                }
             };
             closer.Start();
             return closer;
+        }
+
+        /// <summary>Runs test with security on: the editor's options.xml beside the test host holds SecurityKey "k".</summary>
+        internal static void Secured(Action test)
+        {
+            string options = Path.Combine(Application.StartupPath, "options.xml");
+            string saved = File.Exists(options) ? File.ReadAllText(options) : null;
+            try
+            {
+                File.WriteAllText(options, "<Options><Node><Name>SecurityKey</Name><Value>k</Value></Node></Options>");
+                test();
+            }
+            finally
+            {
+                if (saved == null)
+                    File.Delete(options);
+                else
+                    File.WriteAllText(options, saved);
+            }
         }
 
         static void Make(FrmNewDrivercs frm, string type, string name)

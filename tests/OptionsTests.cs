@@ -76,6 +76,55 @@ namespace Tests
             Directory.Delete(dir, true);
         }
 
+        static int Apply(string project, string target, params DrvStruct[] drivers)
+        {
+            int boxes = 0;
+            using (NewDriverTests.MessageBoxCloser(() => boxes++))
+            using (var frm = new FrmOptions(project))
+            {
+                foreach (var d in drivers)
+                    ((BindingList<DrvStruct>)Field(frm, "DrvList")).Add(d);
+                ((ComboBox)Field(frm, "ComboTargetH")).Text = target;
+                typeof(FrmOptions).GetMethod("BtnApply_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { null, EventArgs.Empty });
+            }
+            return boxes;
+        }
+
+        [Fact]
+        public void ApplyReportsFailuresAndKeepsAFailedDriverSectionClosedAndEncrypted()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "lxfail-" + Guid.NewGuid().ToString("N"));
+            string project = Path.Combine(dir, "Plant.xml");
+            Directory.CreateDirectory(Path.Combine(dir, "MB1"));
+            Directory.CreateDirectory(Path.Combine(dir, "IO"));
+            Options(Path.Combine(dir, "MB1", "options.xml"), "PhysicalLayer", "TCP");
+            new XElement("Blocks").Save(Path.Combine(dir, "MB1", "ModbusBlocks.xml"));
+            new XElement("Tags", new XElement("Tag", new XAttribute("Address", "0"))).Save(Path.Combine(dir, "MB1", "ModbusTags.xml"));   // no BlockName
+            new XElement("LocalIO", new XElement("Target", new XAttribute("ScanTime", "100")), new XElement("Slots", new XElement("Slot", new XAttribute("S", "0"),
+                new XElement("Tag", new XAttribute("Name", "S0_DI0"), new XAttribute("Address", "0"))))).Save(Path.Combine(dir, "IO", "Local_IO.xml"));
+            var sc = new softLogic_Security_Function.Security_Class();
+            NewDriverTests.Secured(() =>
+            {
+                foreach (var f in Directory.GetFiles(Path.Combine(dir, "MB1")))
+                    sc.encrypt_File(f, "k");
+                // The Modbus section fails inside a Tag: one message, its files stay encrypted, and LOCAL_IO's section stands beside it.
+                Assert.Equal(1, Apply(project, "CRM455", new DrvStruct { Name = "MB1", Path = "\\MB1", Type = "ModbusMaster", Enable = true },
+                    new DrvStruct { Name = "IO", Path = "\\IO", Type = "LOCAL_IO", Enable = true }));
+                Assert.All(Directory.GetFiles(Path.Combine(dir, "MB1")), f => Assert.DoesNotContain("<?xml", File.ReadAllText(f)));
+                sc.decrypt_File(Path.Combine(dir, "Plant.lx"), "k");
+            });
+            var lx = XElement.Load(Path.Combine(dir, "Plant.lx"));
+            Assert.Equal(new[] { "Version", "Node", "Drv", "Drv", "MB1", "IO" }, lx.Elements().Select(e => e.Name.LocalName));
+            // CRM455 is an MRT-family target: one options element, the MRT one.
+            Assert.Equal("100", lx.Element("IO").Elements("options").Single().Attribute("ScanTime").Value);
+
+            // A .cfg that cannot be written is reported too.
+            File.Delete(Path.Combine(dir, "Plant.cfg"));
+            Directory.CreateDirectory(Path.Combine(dir, "Plant.cfg"));
+            Assert.Equal(1, Apply(project, "CRM455"));
+            Directory.Delete(dir, true);
+        }
+
         [Fact]
         public void OpcUaServerModelAndSubsystemUseOneNamespace()
         {

@@ -125,42 +125,31 @@ namespace Tests
         [Fact]
         public void DriverPickersLeaveEncryptedFilesEncryptedWhenReadingFails()
         {
-            // A SecurityKey in the editor's options.xml turns encryption on; message boxes close as they open.
-            string options = Path.Combine(Application.StartupPath, "options.xml");
-            string saved = File.Exists(options) ? File.ReadAllText(options) : null;
+            // Security is on; message boxes close as they open.
             string cfg = Path.Combine(dir, "Plant.cfg"), tags = Path.Combine(dir, "Drv1", "ModbusTags.xml");
             var sc = new softLogic_Security_Function.Security_Class();
             Func<Form[]> pickers = () => new Form[] { new FrmInputDrv { View = view, Object = input, MainPOUName = view.Doc.Location },
                                                       new FrmOutputDrv { View = view, Object = output, MainPOUName = view.Doc.Location } };
-            var closer = NewDriverTests.MessageBoxCloser();
-            try
-            {
-                File.WriteAllText(options, "<Options><Node><Name>SecurityKey</Name><Value>k</Value></Node></Options>");
-                sc.encrypt_File(cfg, "k");
-                File.WriteAllText(tags, "<ModbusTags><Tag Name=");     // does not parse
-                sc.encrypt_File(tags, "k");
-                foreach (Form form in pickers())
+            using (NewDriverTests.MessageBoxCloser())
+                NewDriverTests.Secured(() =>
                 {
-                    Call(form, form.GetType().Name + "_Load", form, EventArgs.Empty);
-                    Expand(form, "Drv1");
-                    Assert.DoesNotContain("<ModbusTags>", File.ReadAllText(tags));
-                }
-                File.WriteAllText(cfg, "<Options><Node><Name>Drivers</Name><Value><Drv name=\"Drv1\" /></Value></Node></Options>");
-                sc.encrypt_File(cfg, "k");                              // a driver without Enable
-                foreach (Form form in pickers())
-                {
-                    Call(form, form.GetType().Name + "_Load", form, EventArgs.Empty);
-                    Assert.DoesNotContain("<Drv ", File.ReadAllText(cfg));
-                }
-            }
-            finally
-            {
-                closer.Dispose();
-                if (saved == null)
-                    File.Delete(options);
-                else
-                    File.WriteAllText(options, saved);
-            }
+                    sc.encrypt_File(cfg, "k");
+                    File.WriteAllText(tags, "<ModbusTags><Tag Name=");     // does not parse
+                    sc.encrypt_File(tags, "k");
+                    foreach (Form form in pickers())
+                    {
+                        Call(form, form.GetType().Name + "_Load", form, EventArgs.Empty);
+                        Expand(form, "Drv1");
+                        Assert.DoesNotContain("<ModbusTags>", File.ReadAllText(tags));
+                    }
+                    File.WriteAllText(cfg, "<Options><Node><Name>Drivers</Name><Value><Drv name=\"Drv1\" /></Value></Node></Options>");
+                    sc.encrypt_File(cfg, "k");                              // a driver without Enable
+                    foreach (Form form in pickers())
+                    {
+                        Call(form, form.GetType().Name + "_Load", form, EventArgs.Empty);
+                        Assert.DoesNotContain("<Drv ", File.ReadAllText(cfg));
+                    }
+                });
         }
 
         [Fact]

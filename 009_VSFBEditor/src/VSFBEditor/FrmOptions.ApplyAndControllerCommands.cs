@@ -26,7 +26,7 @@ namespace VSFBEditor
                     af.encrypt_File(utility.GetFileName(_ViewName) + ".lx", pbsSecurityEditor.SecurityAPI.pbsGetKey());
                 }
             }
-            catch (Exception ee) { Console.Write(ee.Message); }
+            catch (Exception ee) { MessageBox.Show(ee.Message); }
         }
         #endregion
         #region Button3_Click
