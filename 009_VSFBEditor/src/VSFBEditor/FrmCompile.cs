@@ -76,7 +76,7 @@ namespace VSFBEditor
         /// path format depends on the driver type. An unknown type gives an empty list. Any
         /// failure, such as a missing file or attribute, ends parsing and returns the tags
         /// collected so far. When security is enabled the tag file is decrypted in place before
-        /// loading and encrypted again afterwards.
+        /// loading and encrypted again afterwards, after a failure too.
         /// </summary>
         List<string> GetDriverTags(string pAppPath, DrvStruct pDriver)
         {
@@ -771,7 +771,21 @@ namespace VSFBEditor
                 }
             }
             catch
-            { }
+            {
+                // The tag file decrypted above is encrypted again, as it is after a read that
+                // succeeds.
+                if (pbsSecurityEditor.SecurityAPI.IsSecurityEnable() && Directory.Exists(pAppPath + pDriver.Path))
+                {
+                    Security_Class SecurityObj1 = new Security_Class();
+                    foreach (string TagFiles in new string[] { "*Tags.xml", "*Devices.xml", "Local_IO.xml" })
+                    {
+                        foreach (string TagFile in Directory.GetFiles(pAppPath + pDriver.Path, TagFiles))
+                        {
+                            SecurityObj1.encrypt_File(TagFile, pbsSecurityEditor.SecurityAPI.pbsGetKey());
+                        }
+                    }
+                }
+            }
             return retList;
         }
         /// <summary>
@@ -1042,6 +1056,13 @@ namespace VSFBEditor
                                 GraphDoc.SetDoc(ref iDoc, filePath);
 
 
+                            }
+                            catch (Exception e1)
+                            {
+                                // A POU that cannot be read is reported and stops the compile. The
+                                // file and the config file are still encrypted again below.
+                                AddtoCompileErrorList("Error at POU " + e1.Message + " , " + fileName);
+                                _InputError = true;
                             }
                             finally
                             {
