@@ -132,6 +132,39 @@ namespace Tests
             Link(main, and.GetRightPort(0), timer.GetLeftPort(0), new TwoColorLink());
             Assert.Equal(new[] { "Error At Logical.LogicGates:AND2", "Error At Timers.TimerBlocks:OnTimer" }, Compile(main));
             Assert.Empty(C11(dir));
+
+            // A compiled file that cannot be written is reported.
+            main.Remove(main.OfType<TwoColorLink>().Single());
+            File.Delete(Path.Combine(dir, "Plant.c11"));
+            Directory.CreateDirectory(Path.Combine(dir, "Plant.c11"));
+            Assert.Equal(new[] { "Error at Saving Compiled File" }, Compile(main));
+
+            // So is a constant whose value does not parse as its type, and nothing is compiled.
+            Directory.Delete(Path.Combine(dir, "Plant.c11"));
+            Link(main, Signal<InputSignalCls>(main, "CNT", "I#abc").GetRightPort(0), timer.GetLeftPort(1));
+            var messages = Compile(main);
+            Assert.Equal(("I#abc", "Error  in Logic "), (messages[0].Substring(messages[0].Length - 5), messages[1]));
+            Assert.False(File.Exists(Path.Combine(dir, "Plant.c11")));
+            Directory.Delete(Path.GetDirectoryName(dir), true);
+        }
+
+        [Fact]
+        public void CompileLeavesEncryptedFilesEncryptedWhenReadingFails()
+        {
+            string dir = Project(("Drv1", "ModbusMaster", "ModbusTags.xml", "<OPCSrvTags><Tag Address=\"0\" Name=\"DITag0\"/></OPCSrvTags>"));   // no BlockName
+            var main = new GraphDoc(Groups, AppDomain.CurrentDomain.BaseDirectory);
+            Store(main, dir + "\\Plant.xml");
+            File.WriteAllText(Path.Combine(dir, "Pump.pou"), "<GoDiagram");   // does not parse
+            var files = new[] { Path.Combine(dir, "Plant.cfg"), Path.Combine(dir, "Drv1", "ModbusTags.xml"), Path.Combine(dir, "Pump.pou") };
+            var plain = files.Select(File.ReadAllText).ToList();
+            var sc = new softLogic_Security_Function.Security_Class();
+            NewDriverTests.Secured(() =>
+            {
+                foreach (var f in files)
+                    sc.encrypt_File(f, "k");
+                Assert.StartsWith("Error at POU ", Compile(main)[0]);
+                Assert.All(files.Zip(plain, (f, p) => (f, p)), t => Assert.NotEqual(t.p, File.ReadAllText(t.f)));
+            });
             Directory.Delete(Path.GetDirectoryName(dir), true);
         }
     }

@@ -931,7 +931,15 @@ namespace VSFBEditor
                                         // A constant gets its value parsed from its label now. It
                                         // goes only into the dictionary, not LogicInputList, so
                                         // FindXMLFiles never sees it as a tag source.
-                                        iObj.TagValue = GetCntValue(iObj.BottomLabel.Text);
+                                        try
+                                        {
+                                            iObj.TagValue = GetCntValue(iObj.BottomLabel.Text);
+                                        }
+                                        catch (Exception e1)
+                                        {
+                                            AddtoCompileErrorList("Error at Input " + e1.Message + " , " + iObj.BottomLabel.Text);
+                                            _InputError = true;
+                                        }
                                         LogicInputDictionery.Add(iObj.BottomLabel.Text, iObj);
                                         break;
 
@@ -1110,7 +1118,15 @@ namespace VSFBEditor
                                                         }
                                                         break;
                                                     case "CNT":
-                                                        iObj.TagValue = GetCntValue(iObj.BottomLabel.Text);
+                                                        try
+                                                        {
+                                                            iObj.TagValue = GetCntValue(iObj.BottomLabel.Text);
+                                                        }
+                                                        catch (Exception e1)
+                                                        {
+                                                            AddtoCompileErrorList("Error at Input " + e1.Message + " , " + iObj.BottomLabel.Text);
+                                                            _InputError = true;
+                                                        }
                                                         LogicInputDictionery.Add(iObj.BottomLabel.Text, iObj);
                                                         break;
                                                     case "LNK":
@@ -1318,7 +1334,7 @@ namespace VSFBEditor
         /// char&gt;&lt;value&gt;. The character at index 1 is skipped without being checked.
         /// Examples: "I#12" gives int 12, "F#1.5" gives float 1.5, "B#1" gives true, "S#abc" gives
         /// "abc". Numbers are parsed with the current culture. Parse failures throw, and the caller
-        /// then drops the CNT input. An unknown type letter returns a bare object.
+        /// then reports the CNT input as an error. An unknown type letter returns a bare object.
         /// </summary>
         private Object GetCntValue(string pstrValue)
         {
@@ -1442,8 +1458,8 @@ namespace VSFBEditor
         /// <summary>
         /// This builds one LogicStruct per block in sorted order, with one entry per input port and
         /// one per output port. A block that throws is left out, reported and sets _LogicHasError,
-        /// but the loop goes on and the save still runs. The return value reflects only the save;
-        /// the success line appears only when no block failed.
+        /// but the loop goes on and the save still runs. The return value reflects only the save,
+        /// and a failed save is reported; the success line appears only when no block failed.
         /// </summary>
         private int CompileLogic()
         {
@@ -1607,6 +1623,10 @@ namespace VSFBEditor
             if (retval == 0 && !_LogicHasError)
             {
                 AddtoCompileErrorList("Compiled Successfully");
+            }
+            if (retval != 0)
+            {
+                AddtoCompileErrorList("Error at Saving Compiled File");
             }
             return retval;
         }
