@@ -90,6 +90,20 @@ namespace Tests
         }
 
         [Fact]
+        public void APastedBlockTakesAnExecutionNumberOfItsOwn()
+        {
+            var groups = MainForm.ReadCatalogue(FBPath);
+            var view = new GraphView();
+            var and = MainForm.NewFB(groups[1], Block(groups, "Logical.LogicGates", "AND2"), view.Doc);
+            view.Doc.Add(and);
+            view.Selection.Select(and);
+            view.EditCopy();
+            view.EditPaste();
+            var fbs = view.Doc.OfType<InfoNode8>().ToList();
+            Assert.Equal(2, fbs.Select(f => f.ExeSeq).Distinct().Count());
+        }
+
+        [Fact]
         public void ProjectFilesEncryptAndDecryptInPlaceWithTheSameKey()
         {
             string file = Path.GetTempFileName();

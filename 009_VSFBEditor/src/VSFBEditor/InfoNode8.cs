@@ -108,8 +108,8 @@ namespace VSFBEditor
         }
         /// <summary>
         /// Runs when the node first enters a document layer. A node with no number takes the next
-        /// one. A node that already has one, such as a loaded or pasted node, raises the counter to
-        /// at least that number, so numbers handed out later stay above it.
+        /// one, as a copy does. A node that already has one, such as a loaded node, raises the
+        /// counter to at least that number, so numbers handed out later stay above it.
         /// </summary>
         protected override void OnLayerChanged(GoLayer oldlayer, GoLayer newlayer, GoObject mainobj)
         {
@@ -191,8 +191,10 @@ namespace VSFBEditor
         public override GoObject CopyObject(GoCopyDictionary env)
         {
             // The Action handler is hooked up again on the copy so that its button acts on the
-            // copy and not on the source node.
+            // copy and not on the source node. The copy takes a new execution number when it
+            // enters a document.
             InfoNode8 copy = (InfoNode8)base.CopyObject(env);
+            copy.ExeSeq = 0;
             GoButton but = copy.Button;
             if (but != null)
                 but.Action += new GoInputEventHandler(copy.but_Action);
